@@ -1,0 +1,82 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Builds each scene in code: the objects, prefabs and inspector values that the scripts expect,
+/// with blank placeholders for art and sound. This part holds the helpers and the Intro scene.
+/// </summary>
+public static partial class Scenes
+{
+	static GameObject Obj(string name, GameObject parent = null, float x = 0f, float y = 0f, string tag = null, bool active = true)
+	{
+		GameObject go;
+		if (parent != null && Engine.IsPrefab(parent)) go = Engine.Prefab(name, parent);
+		else
+		{
+			go = new GameObject(name);
+			if (parent != null) go.transform.parent = parent.transform;
+		}
+		go.transform.localPosition = new Vector3(x, y, 0f);
+		if (tag != null) go.tag = tag;
+		if (!active) go.SetActive(false);
+		return go;
+	}
+
+	static T Add<T>(GameObject go, Action<T> set = null) where T : Component
+	{
+		T component = go.AddComponent<T>();
+		set?.Invoke(component);
+		return component;
+	}
+
+	static UILabel Label(GameObject parent, string name, bool active = true) { return Add<UILabel>(Obj(name, parent, active: active)); }
+	static UISprite Sprite(GameObject parent, string name, bool active = true) { return Add<UISprite>(Obj(name, parent, active: active)); }
+	static UISlider Slider(GameObject parent, string name) { return Add<UISlider>(Obj(name, parent)); }
+
+	/// <summary>A blank effect prefab that removes itself after its time unless it stays.</summary>
+	static GameObject Effect(string name, string tag = null, bool stays = false)
+	{
+		GameObject go = Engine.Prefab(name);
+		if (tag != null) go.tag = tag;
+		Add<Renderer>(go);
+		Add<tk2dSprite>(go);
+		Add<EffectsInstantiate>(go, e => e.unDestroyCheck = stays);
+		return go;
+	}
+
+	static GameObject[] Effects(string name, int count)
+	{
+		var effects = new GameObject[count];
+		for (int i = 0; i < count; i++) effects[i] = Effect(name + (i + 1));
+		return effects;
+	}
+
+	/// <summary>A damage number shown over a fighter: a child text mesh that the scripts copy.</summary>
+	static tk2dTextMesh DamageLabel(GameObject parent) { return Add<tk2dTextMesh>(Obj("DamageLabel", parent, 0f, 0.6f)); }
+
+	static tk2dUIProgressBar EnergyBar(GameObject parent) { return Add<tk2dUIProgressBar>(Obj("EnergyBar", parent, 0f, 0.5f)); }
+
+	public static void Intro()
+	{
+		Add<IntroManager>(Obj("IntroManager"));
+	}
+
+	/// <summary>The singletons that keep themselves across scene loads, in the order they wake.</summary>
+	static void Singletons()
+	{
+		Add<StatController>(Obj("StatController"));
+		Add<CsvLoader>(Obj("CsvLoader"));
+		Add<CoinManager>(Obj("CoinManager"));
+		GameObject sound = Obj("SoundManager");
+		Add<SoundManager>(sound, s =>
+		{
+			s.effectSource = Add<AudioSource>(sound);
+			s.musicSource = Add<AudioSource>(sound);
+			foreach (var field in typeof(SoundManager).GetFields())
+				if (field.FieldType == typeof(AudioClip)) field.SetValue(s, new AudioClip(field.Name));
+		});
+		Add<MissionManager>(Obj("MissionManager"));
+		Add<StageInfoManager>(Obj("StageInfoManager"));
+		Add<HeroInfoManager>(Obj("HeroInfoManager"));
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for Stan's Assets game services: Singleton<T>, the leaderboard and achievement manager
+// (scores and achievements are logged and kept, nothing is sent) and the Google Play player, whose
+// id comes from PLAYER_ID, else a fixed local id. Signing in is a service that is not rebuilt.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SA.Common.Pattern
+{
+	public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+	{
+		static T instance;
+
+		public static T Instance
+		{
+			get
+			{
+				if (instance == null)
+				{
+					var go = new GameObject(typeof(T).Name);
+					instance = go.AddComponent<T>();
+					DontDestroyOnLoad(go);
+				}
+				return instance;
+			}
+		}
+	}
+}
+
+public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceManager>
+{
+	public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+	public readonly List<string> achievements = new List<string>();
+
+	public void SubmitScore(string leaderboardId, long score)
+	{
+		scores[leaderboardId] = score;
+		Debug.Log("score " + leaderboardId + " " + score);
+	}
+
+	public void UnlockAchievement(string achievementId)
+	{
+		if (!achievements.Contains(achievementId)) achievements.Add(achievementId);
+		Debug.Log("achievement " + achievementId);
+	}
+}
+
+public class GooglePlayerTemplate
+{
+	public string playerId;
+}
+
+public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
+{
+	public GooglePlayerTemplate player = new GooglePlayerTemplate
+	{
+		playerId = System.Environment.GetEnvironmentVariable("PLAYER_ID") ?? "local-player"
+	};
+}
