@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the five guardians' saved levels (guardian_1..guardian_5) and hands each level to
-/// HeroInfoManager.guardianNowNum_N, which the boss, dungeon and hero stats read.
+/// HeroInfoManager.guardianNowNum_N, which the boss, dungeon and hero stats read; the hero stats
+/// are reloaded at once.
 /// </summary>
 public class GuardianManager : MonoBehaviour {
 
@@ -27,5 +28,6 @@ public class GuardianManager : MonoBehaviour {
 		HeroInfoManager.Instance.guardianNowNum_3 = guardianNowNum [2];
 		HeroInfoManager.Instance.guardianNowNum_4 = guardianNowNum [3];
 		HeroInfoManager.Instance.guardianNowNum_5 = guardianNowNum [4];
+		HeroInfoManager.Instance.HeroStatLoad ();
 	}
 }

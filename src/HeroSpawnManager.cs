@@ -101,6 +101,7 @@ public class HeroSpawnManager : MonoBehaviour {
 
 			heroManagerScript.AddHeroInstantiate (randomNumInstantiate);
 			spawnNowNum--;
+			StatController.instance.SetPrefs ("spawnNowNumSaved", spawnNowNum);
 			RefreshSpawnCountLabel ();
 
 			MissionManager.Instance.MissionDataSave ("spawn", 1);
