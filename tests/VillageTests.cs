@@ -58,6 +58,21 @@ public class VillageTests
 	}
 
 	[Fact]
+	public void HeroesHopOnlyWhileMoveIsOnAndADraggedHeroKeepsItsSpotWhileOff()
+	{
+		var play = new Play("ClearHeroLevel=1", "UpgradeLevelHero1=1", "LevelHero1=1", "moveItemActivate=1", "moveOnOff=off");
+		string before = play.Shown("hero1(Clone)");
+		play.Type("wait 20");
+		Assert.Equal(before, play.Shown("hero1(Clone)"));
+		play.Type("drag hero1 -2 1", "wait 1");
+		UnityEngine.Engine.LoadScene("Village");
+		play.Type("wait 1");
+		Assert.Contains("(-2, 1)", play.Shown("hero1(Clone)"));
+		play.Type("click MoveManager MoveOnOff", "wait 20");
+		Assert.DoesNotContain("(-2, 1)", play.Shown("hero1(Clone)"));
+	}
+
+	[Fact]
 	public void ShopRowBuysItsLevelAndTheStatTakesEffect()
 	{
 		var play = new Play("Coins=600");
