@@ -1,0 +1,76 @@
+using Xunit;
+
+public class DefenseTests
+{
+	static string Music() { return SoundManager.Instance.musicSource.clip.name; }
+
+	[Fact]
+	public void TimerCountsTenMinutesResumesAfterARestartAndThenABossWalksIn()
+	{
+		var play = new Play();
+		play.Type("wait 5");
+		Assert.Contains("text=\"09:55\"", play.Shown("BossTimeLabel"));
+		play.Host.Launch();
+		play.Type("wait 4");
+		Assert.Contains("text=\"09:52\"", play.Shown("BossTimeLabel"));
+		Assert.Equal("villageBgm", Music());
+		play.Type("open Pop_Defense", "wait 600");
+		Assert.Contains("[boss]", play.Shown("boss1(Clone)"));
+		Assert.Equal("bossDefenseBgm", Music());
+		Assert.Equal("", play.Shown("Pop_Defense"));
+		Assert.True(HeroInfoManager.Instance.monsterDefenseMode);
+	}
+
+	[Fact]
+	public void HeroesKillACalledBossForItsRewardAndTheTimerStartsAgain()
+	{
+		var play = new Play("ClearHeroLevel=20", "UpgradeLevelHero20=1", "LevelHero20=5", "Rubys=10", "bossCallTimeNow=100");
+		play.Type("open Pop_BossList", "click BossRow1 RequestBossCallByRuby", "close Pop_BossList", "wait 1");
+		string log = play.Type("wait 10");
+		Assert.Contains("score new leaderboard3 1", log);
+		Assert.Equal("", play.Shown("boss1(Clone)"));
+		string prefs = play.Prefs();
+		Assert.Contains("Rubys = 25", prefs);
+		Assert.Contains("Stones = 1", prefs);
+		Assert.Contains("bossKill1 = 1", prefs);
+		Assert.Contains("bossClear = 1", prefs);
+		Assert.Equal("villageBgm", Music());
+		Assert.False(HeroInfoManager.Instance.monsterDefenseMode);
+
+		play.Type("open Pop_BossList", "click BossRow1 RequestBossCallByRuby", "close Pop_BossList", "wait 10");
+		Assert.Contains("Coins = 1000", play.Prefs());
+		Assert.Contains("bossKill1 = 2", play.Prefs());
+	}
+
+	[Fact]
+	public void ABossLeftAloneWalksOutWithNoReward()
+	{
+		var play = new Play("Rubys=5", "guardian_1=25", "ClearHeroLevel=1", "UpgradeLevelHero1=1", "LevelHero1=1");
+		play.Type("open Pop_BossList", "click BossRow1 RequestBossCallByRuby", "close Pop_BossList", "wait 29");
+		Assert.Contains("[boss]", play.Shown("boss1(Clone)"));
+		Assert.Matches("EnergyBar .* value=0\\.9", play.Type("show boss1(Clone)"));
+		Assert.Contains("text=\"-12\"", play.Type("show boss1(Clone)"));
+		play.Type("wait 2");
+		Assert.Equal("", play.Shown("boss1(Clone)"));
+		Assert.DoesNotContain("bossKill1", play.Prefs());
+		Assert.Contains("Rubys = 0", play.Prefs());
+		Assert.Contains("text=\"09:59\"", play.Shown("BossTimeLabel"));
+	}
+
+	[Fact]
+	public void BossListShowsUnlockedBossesAndCallsOnlyWithRubiesAndOutsideADefense()
+	{
+		var play = new Play("Rubys=4", "bossClear=5");
+		play.Type("open Pop_BossList");
+		Assert.Contains("sprite=boss6", play.Type("show BossRow6"));
+		Assert.Contains("CostLabel (0, 0) text=\"10\"", play.Type("show BossRow6"));
+		Assert.Contains("sprite=boss_gray7", play.Type("show BossRow7"));
+		Assert.DoesNotContain("CallBt", play.Type("show BossRow7"));
+		play.Type("click BossRow1 RequestBossCallByRuby", "wait 1");
+		Assert.Equal("", play.Shown("boss1(Clone)"));
+
+		var defending = new Play("Rubys=10");
+		defending.Type("open Pop_BossList", "click BossRow1 RequestBossCallByRuby", "close Pop_BossList", "open Pop_BossList");
+		Assert.DoesNotContain("CallBt", defending.Type("show BossRow1"));
+	}
+}
