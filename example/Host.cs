@@ -16,6 +16,7 @@ public class Host
 		Engine.Reset();
 		Engine.RegisterScene("Intro", Scenes.Intro);
 		Engine.RegisterScene("Village", Scenes.Village);
+		Engine.RegisterScene("Battle", Scenes.Battle);
 		Engine.LoadScene("Intro");
 		return Drain(new StringBuilder()).ToString();
 	}

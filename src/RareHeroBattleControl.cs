@@ -135,7 +135,7 @@ public class RareHeroBattleControl : MonoBehaviour {
 		GameObject hitEffect = Instantiate(battleHeroManagerScript.heroDamageEffect, effectPosition, Quaternion.identity) as GameObject;
 		
 		// 몬스터 데미지 불러오기
-		int demageNumber = godManagerScript.godEnergyNumFinal;
+		int demageNumber = godManagerScript.godAttackNumFinal;
 		damageNumLabel.text = "-" + demageNumber.ToString();
 		
 		// 몬스터 데미지 표기하기
@@ -157,7 +157,7 @@ public class RareHeroBattleControl : MonoBehaviour {
 		if(heroNowEnergy > 0)
 		{
 			// 에너지 감소
-			heroNowEnergy = heroNowEnergy - godManagerScript.godEnergyNumFinal;
+			heroNowEnergy = heroNowEnergy - godManagerScript.godAttackNumFinal;
 			float heroEnergyFloat = (float)heroNowEnergy / (float)heroMaxEnergy;
             heroEnergybar.Value = heroEnergyFloat;
 		}
