@@ -17,6 +17,7 @@ public class Host
 		Engine.RegisterScene("Intro", Scenes.Intro);
 		Engine.RegisterScene("Village", Scenes.Village);
 		Engine.RegisterScene("Battle", Scenes.Battle);
+		Engine.RegisterScene("Dungeon", Scenes.Dungeon);
 		Engine.LoadScene("Intro");
 		return Drain(new StringBuilder()).ToString();
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Opens and closes the village's popups and keeps its music; checkPopupOpened holds while one of
@@ -54,6 +55,13 @@ public class NavigationManager : MonoBehaviour {
 
 	public void ListUpgradeEffect () {
 		Instantiate (listUpgradeEffect, new Vector3 (0f, 0f, -2f), Quaternion.identity);
+	}
+
+	/// <summary>The dungeon button: the run starts on the floor after the best one cleared.</summary>
+	public void GoDungeon () {
+		StageInfoManager.Instance.clearFloorNum = StatController.instance.GetPrefsInt ("ClearDungeonStage");
+		StageInfoManager.Instance.floorNum = StageInfoManager.Instance.clearFloorNum + 1;
+		SceneManager.LoadScene ("Dungeon");
 	}
 
 	public void BgmChanger () {

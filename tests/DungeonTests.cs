@@ -1,0 +1,31 @@
+using Xunit;
+
+public class DungeonTests
+{
+	[Fact]
+	public void DungeonStartsAfterTheBestFloorAndPaysEachFloorBeaten()
+	{
+		var play = new Play("ClearHeroLevel=10", "UpgradeLevelHero10=1", "LevelHero10=3", "ClearDungeonStage=4", "powerup_gold=2");
+		play.Type("click NavigationManager GoDungeon", "wait 0.5");
+		Assert.Equal("Dungeon", UnityEngine.Engine.SceneName);
+		Assert.Contains("CoverFloorLabel (0, 0) text=\"5\"", play.Type("show Cover"));
+		Assert.Contains("AddGoldLabel (0, 0) text=\"10\"", play.Type("show UI"));
+		Assert.Equal(3, play.Count("hero10(Clone)"));
+		play.Type("wait 10");
+		string prefs = play.Prefs();
+		Assert.Matches("ClearDungeonStage = ([5-9]|[1-9][0-9])\n", prefs);
+		Assert.DoesNotContain("Coins = 0\n", prefs);
+	}
+
+	[Fact]
+	public void LastHeroFallenEndsTheRunWithItsSumsAndTheVillageComesBack()
+	{
+		var play = new Play("ClearHeroLevel=1", "UpgradeLevelHero1=1", "LevelHero1=1", "ClearDungeonStage=300");
+		play.Type("click NavigationManager GoDungeon");
+		for (int i = 0; i < 15 && play.Shown("GameOverPopup") == ""; i++) play.Type("wait 1");
+		Assert.Contains("RewardGold (0, 0) text=\"0\"", play.Type("show GameOverPopup"));
+		Assert.Contains("mission_dungeonPlay = 1", play.Prefs());
+		play.Type("wait 6");
+		Assert.Equal("Village", UnityEngine.Engine.SceneName);
+	}
+}
