@@ -24,18 +24,8 @@ public static partial class Scenes
 		Add<BattleStageManager>(stage, s =>
 		{
 			s.godLevelLabel = Label(ui, "GodLevelLabel");
-			s.exitPopupObject = Obj("ExitPopup", ui, active: false);
-			s.goldLabel = Label(ui, "GoldLabel");
-			s.rubyLabel = Label(ui, "RubyLabel");
-			s.stoneLabel = Label(ui, "StoneLabel");
-			s.adViewCheckPop = Obj("AdViewCheckPop", ui, active: false);
-			s.speedPlayMark = Obj("SpeedPlayMark", ui, active: false);
-			s.bottomUiObject = Obj("BottomUi", ui);
-			s.freeSpeedUpBt = Obj("FreeSpeedUpBt", s.bottomUiObject);
-			s.paidSpeedUpBt = Obj("PaidSpeedUpBt", s.bottomUiObject);
-			s.speedUpCountNowLabel = Label(s.freeSpeedUpBt, "SpeedUpCountLabel");
-			s.speedUpBtSprite = Sprite(s.freeSpeedUpBt, "SpeedUpSprite");
-			s.speedUpBtSprite2 = Sprite(s.paidSpeedUpBt, "SpeedUpSprite2");
+			StageParts(ui, out s.exitPopupObject, out s.goldLabel, out s.rubyLabel, out s.stoneLabel, out s.adViewCheckPop, out s.speedPlayMark,
+				out s.bottomUiObject, out s.freeSpeedUpBt, out s.paidSpeedUpBt, out s.speedUpCountNowLabel, out s.speedUpBtSprite, out s.speedUpBtSprite2);
 			s.rewardStoneNumLabel = Label(ui, "RewardStoneLabel");
 			s.gameOverPopup = gameOver;
 			s.gameOverPopupContents = result;
@@ -81,15 +71,7 @@ public static partial class Scenes
 				Add<GodBattleControl>(god, c => c.damageNumLabel = DamageLabel(god));
 				g.godMonsterObject[i] = god;
 			}
-			g.godAttackEffect = new GameObject[3];
-			for (int i = 0; i < 3; i++)
-			{
-				GameObject attack = Engine.Prefab("GodAttackEffect" + (i + 1));
-				attack.tag = "godattack";
-				Add<BoxCollider2D>(attack, c => c.size = new Vector2(0.5f, 0.5f));
-				Add<BattleAttackGod>(attack);
-				g.godAttackEffect[i] = attack;
-			}
+			g.godAttackEffect = Projectiles<BattleAttackGod>("GodAttackEffect", "godattack");
 			g.damageEffect = Effect("GodDamageEffect");
 			g.disappearEffect = Effect("GodDisappearEffect");
 			g.godEnergySet = godEnergySet;

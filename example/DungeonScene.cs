@@ -20,24 +20,14 @@ public static partial class Scenes
 
 		Add<DungeonStageManager>(Obj("DungeonStageManager"), s =>
 		{
-			s.adViewCheckPop = Obj("AdViewCheckPop", ui, active: false);
-			s.speedPlayMark = Obj("SpeedPlayMark", ui, active: false);
-			s.bottomUiObject = Obj("BottomUi", ui);
-			s.freeSpeedUpBt = Obj("FreeSpeedUpBt", s.bottomUiObject);
-			s.paidSpeedUpBt = Obj("PaidSpeedUpBt", s.bottomUiObject);
-			s.speedUpCountNowLabel = Label(s.freeSpeedUpBt, "SpeedUpCountLabel");
-			s.speedUpBtSprite = Sprite(s.freeSpeedUpBt, "SpeedUpSprite");
-			s.speedUpBtSprite2 = Sprite(s.paidSpeedUpBt, "SpeedUpSprite2");
+			StageParts(ui, out s.exitPopUp, out s.goldLabel, out s.rubyLabel, out s.stoneLabel, out s.adViewCheckPop, out s.speedPlayMark,
+				out s.bottomUiObject, out s.freeSpeedUpBt, out s.paidSpeedUpBt, out s.speedUpCountNowLabel, out s.speedUpBtSprite, out s.speedUpBtSprite2);
 			s.floorNumLabel = Label(ui, "FloorLabel");
 			s.coverObject = Obj("Cover", ui, active: false);
 			s.popFloorNumLabel = Label(s.coverObject, "CoverFloorLabel");
-			s.goldLabel = Label(ui, "GoldLabel");
-			s.rubyLabel = Label(ui, "RubyLabel");
-			s.stoneLabel = Label(ui, "StoneLabel");
 			s.gameOverPopup = gameOver;
 			s.heroCountNumLabel = Label(ui, "HeroCountLabel");
 			s.addGoldNumLabel = Label(ui, "AddGoldLabel");
-			s.exitPopUp = Obj("ExitPopup", ui, active: false);
 		});
 
 		Add<SlimeManager>(Obj("SlimeManager"), m =>
@@ -46,15 +36,7 @@ public static partial class Scenes
 			m.slimeObject.tag = "slime";
 			Add<tk2dSprite>(m.slimeObject);
 			Add<EnemyControl>(m.slimeObject, e => e.damageNumLabel = DamageLabel(m.slimeObject));
-			m.slimeAttackEffect = new GameObject[3];
-			for (int i = 0; i < 3; i++)
-			{
-				GameObject attack = Engine.Prefab("SlimeAttackEffect" + (i + 1));
-				attack.tag = "slimeAttack";
-				Add<BoxCollider2D>(attack, c => c.size = new Vector2(0.5f, 0.5f));
-				Add<AttackEffectRival>(attack);
-				m.slimeAttackEffect[i] = attack;
-			}
+			m.slimeAttackEffect = Projectiles<AttackEffectRival>("SlimeAttackEffect", "slimeAttack");
 			m.damageEffect = Effect("SlimeDamageEffect");
 		});
 

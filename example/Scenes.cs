@@ -51,6 +51,39 @@ public static partial class Scenes
 		return effects;
 	}
 
+	/// <summary>Three tagged attack prefabs, each with a trigger box and its flight script.</summary>
+	static GameObject[] Projectiles<T>(string name, string tag) where T : Component
+	{
+		var attacks = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			attacks[i] = Engine.Prefab(name + (i + 1));
+			attacks[i].tag = tag;
+			Add<BoxCollider2D>(attacks[i], c => c.size = new Vector2(0.5f, 0.5f));
+			Add<T>(attacks[i]);
+		}
+		return attacks;
+	}
+
+	/// <summary>The HUD of a fight scene: exit popup, currency labels and the speed-up buttons.</summary>
+	static void StageParts(GameObject ui, out GameObject exitPopup, out UILabel gold, out UILabel ruby, out UILabel stone,
+		out GameObject adViewCheckPop, out GameObject speedPlayMark, out GameObject bottomUi, out GameObject freeSpeedUpBt,
+		out GameObject paidSpeedUpBt, out UILabel speedUpCount, out UISprite speedUpSprite, out UISprite speedUpSprite2)
+	{
+		exitPopup = Obj("ExitPopup", ui, active: false);
+		gold = Label(ui, "GoldLabel");
+		ruby = Label(ui, "RubyLabel");
+		stone = Label(ui, "StoneLabel");
+		adViewCheckPop = Obj("AdViewCheckPop", ui, active: false);
+		speedPlayMark = Obj("SpeedPlayMark", ui, active: false);
+		bottomUi = Obj("BottomUi", ui);
+		freeSpeedUpBt = Obj("FreeSpeedUpBt", bottomUi);
+		paidSpeedUpBt = Obj("PaidSpeedUpBt", bottomUi);
+		speedUpCount = Label(freeSpeedUpBt, "SpeedUpCountLabel");
+		speedUpSprite = Sprite(freeSpeedUpBt, "SpeedUpSprite");
+		speedUpSprite2 = Sprite(paidSpeedUpBt, "SpeedUpSprite2");
+	}
+
 	/// <summary>A damage number shown over a fighter: a child text mesh that the scripts copy.</summary>
 	static tk2dTextMesh DamageLabel(GameObject parent) { return Add<tk2dTextMesh>(Obj("DamageLabel", parent, 0f, 0.6f)); }
 
