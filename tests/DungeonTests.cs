@@ -28,4 +28,27 @@ public class DungeonTests
 		play.Type("wait 6");
 		Assert.Equal("Village", UnityEngine.Engine.SceneName);
 	}
+
+	[Fact]
+	public void SpeedUpPlaysTheRewardedAdOrRunsInfiniteAndTheBackKeyLeaves()
+	{
+		var ad = new Play("ClearHeroLevel=10", "UpgradeLevelHero10=1", "LevelHero10=3");
+		ad.Type("click NavigationManager GoDungeon", "wait 1", "click DungeonStageManager SpeedUpStart");
+		Assert.Contains("AdViewCheckPop", ad.Type("show AdViewCheckPop"));
+		ad.Type("click DungeonStageManager ClickChageSpeedUp");
+		Assert.Equal(2f, UnityEngine.Time.timeScale);
+		Assert.Equal("", ad.Shown("AdViewCheckPop"));
+		Assert.Contains("speedUpNowNumSaved = 0", ad.Prefs());
+		ad.Type("key escape");
+		Assert.Contains("ExitPopup", ad.Type("show ExitPopup"));
+		ad.Type("click DungeonStageManager GoVillage", "wait 0.1");
+		Assert.Equal("Village", UnityEngine.Engine.SceneName);
+
+		var paid = new Play("ClearHeroLevel=10", "UpgradeLevelHero10=1", "LevelHero10=3", "speedUpInfinite=1");
+		paid.Type("click NavigationManager GoDungeon", "wait 1");
+		Assert.Equal("", paid.Shown("FreeSpeedUpBt"));
+		paid.Type("click DungeonStageManager SpeedUpStartInfinite");
+		Assert.Contains("SpeedPlayMark", paid.Type("show SpeedPlayMark"));
+		Assert.Equal(2f, UnityEngine.Time.timeScale);
+	}
 }
