@@ -18,6 +18,7 @@ public class Host
 		Engine.RegisterScene("Village", Scenes.Village);
 		Engine.RegisterScene("Battle", Scenes.Battle);
 		Engine.RegisterScene("Dungeon", Scenes.Dungeon);
+		Engine.RegisterScene("PvpBattle", Scenes.PvpBattle);
 		Engine.LoadScene("Intro");
 		return Drain(new StringBuilder()).ToString();
 	}

@@ -22,6 +22,8 @@ public static partial class Scenes
 		GameObject rareHeroPop = RareHeroPopup(popups);
 		GameObject bossListPop = BossListPopup(popups);
 		GameObject godListPop = GodListPopup(popups);
+		GameObject pvpPop = Obj("Pop_Pvp", popups, active: false);
+		GameObject serverPop = Obj("Pop_Server", popups, active: false);
 
 		Add<NavigationManager>(Obj("NavigationManager"), n =>
 		{
@@ -31,7 +33,7 @@ public static partial class Scenes
 			n.pvpConditionPop = pvpConditionPop;
 			n.defensePop = defensePop;
 			n.popupObjects = new[] { finalHeroPop, heroFullPop, packagePop, pvpConditionPop, defensePop, shopPop, levelUpPop,
-				powerUpPop, heroBookPop, guardianPop, rareHeroPop, bossListPop, godListPop };
+				powerUpPop, heroBookPop, guardianPop, rareHeroPop, bossListPop, godListPop, pvpPop, serverPop };
 			n.listUpgradeEffect = Effect("ListUpgradeEffect");
 		});
 
@@ -120,8 +122,7 @@ public static partial class Scenes
 		Add<BoxCollider2D>(package);
 		Add<PackageLauncher>(package);
 		Add<PvpLauncher>(Obj("PvpLauncher"));
-		Add<ServerDataManager>(Obj("ServerDataManager"));
-		Add<PvpManager>(Obj("PvpManager"));
+		PvpParts(pvpPop, serverPop);
 
 		Wall("WallTop", "top", 0f, 3.2f, 12f, 0.4f);
 		Wall("WallBottom", "bottom", 0f, -3.2f, 12f, 0.4f);

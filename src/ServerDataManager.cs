@@ -5,9 +5,22 @@ using UnityEngine;
 /// </summary>
 public class ServerDataManager : MonoBehaviour {
 
-	public void PvpEnterButton () {
+	public GameObject pvpPopup;
+	public GameObject restoreButton;
+
+	private PvpServerManager pvpServerManagerScript;
+
+	void Awake () {
+		pvpServerManagerScript = GameObject.Find ("PvpServerManager").GetComponent<PvpServerManager> ();
 	}
 
+	public void PvpEnterButton () {
+		pvpPopup.SetActive (true);
+		pvpServerManagerScript.PvpDataCheck ();
+	}
+
+	// 구글 로그인 상태에서만 복구 버튼 표시
 	public void RestoreButtonCheck () {
+		restoreButton.SetActive (SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.player != null);
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for Stan's Assets game services: Singleton<T>, the leaderboard and achievement manager
 // (scores and achievements are logged and kept, nothing is sent) and the Google Play player, whose
-// id comes from PLAYER_ID, else a fixed local id. Signing in is a service that is not rebuilt.
+// id comes from PLAYER_ID, else a fixed local id; SIGNED_IN=no plays signed out. Signing in is a
+// service that is not rebuilt.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -51,7 +52,8 @@ public class GooglePlayerTemplate
 
 public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 {
-	public GooglePlayerTemplate player = new GooglePlayerTemplate
+	/// <summary>Null while signed out (SIGNED_IN=no).</summary>
+	public GooglePlayerTemplate player = System.Environment.GetEnvironmentVariable("SIGNED_IN") == "no" ? null : new GooglePlayerTemplate
 	{
 		playerId = System.Environment.GetEnvironmentVariable("PLAYER_ID") ?? "local-player"
 	};
