@@ -56,6 +56,7 @@ public class PvpManager : MonoBehaviour {
 			int[] remain = i < 5 ? RemainMembers (0, ownedBasic) : RemainMembers (5, ownedRare);
 			if (pvpHeroMemberNum [i] == 0 && remain.Length > 0) {
 				pvpHeroMemberNum [i] = remain [0];
+				StatController.instance.SetPrefs ("pvpHeroSit" + (i + 1), remain [0]);
 			}
 			int id = pvpHeroMemberNum [i];
 			seatSprites [i].spriteName = (i < 5 ? "hero" : "nhero") + id;

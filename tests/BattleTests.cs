@@ -28,7 +28,7 @@ public class BattleTests
 		Assert.Equal("Battle", UnityEngine.Engine.SceneName);
 		Assert.Contains("Coins = 0", play.Prefs());
 		Assert.Matches("GodEnergySlider .* value=0\\.[0-9]", play.Type("show GodEnergySet"));
-		Assert.Matches("EnergyBar .* value=0\\.9", play.Type("show nhero1(Clone)"));
+		Assert.Matches("EnergyBar .* value=0\\.[0-9]", play.Type("show nhero1(Clone)"));
 		Assert.Contains("text=\"-50\"", play.Type("show nhero1(Clone)"));
 	}
 

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,6 +13,26 @@ public class Play
 {
 	public readonly Host Host = new Host();
 	readonly string saveFolder = Path.Combine(Path.GetTempPath(), "village-test-" + Guid.NewGuid().ToString("N"));
+
+	/// <summary>The game server stand-in behind the proxy; a PvP test starts with a new one.</summary>
+	public static GameServer Server = new GameServer();
+
+	static Play()
+	{
+		WebApplicationBuilder builder = WebApplication.CreateBuilder(new[] { "--urls", "http://127.0.0.1:0" });
+		builder.Logging.ClearProviders();
+		WebApplication app = builder.Build();
+		app.MapGet("/heroevo_pvp.php", (HttpRequest request) => Server.Answer(request.Query.ToDictionary(q => q.Key, q => q.Value.ToString())));
+		app.StartAsync().Wait();
+		Environment.SetEnvironmentVariable("http_proxy", app.Urls.First());
+	}
+
+	/// <summary>A player signed in as that id.</summary>
+	public static Play As(string playerId, params string[] save)
+	{
+		Environment.SetEnvironmentVariable("PLAYER_ID", playerId);
+		return new Play(save);
+	}
 
 	public Play(params string[] save)
 	{

@@ -1,13 +1,12 @@
 // Stand-in for the game's server: answers the PvP requests that PvpServerManager sends to
 // heroevo_pvp.php, from the data the players send, kept in memory while it runs. It listens on
-// http://localhost:5000 (or --urls); the game reaches it through http_proxy. A line
-// "reward ID RUBIES STONES" on its standard input leaves a reward for that player.
+// http://localhost:5000 (or --urls); the game reaches it through http_proxy. Asked
+// /reward?id=ID&rubies=R&stones=S, it leaves a reward for that player.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
@@ -27,17 +26,7 @@ public class GameServer
 
 	public static void Main(string[] args)
 	{
-		var server = new GameServer();
-		new Thread(() =>
-		{
-			string line;
-			while ((line = Console.ReadLine()) != null)
-			{
-				string[] words = line.Split(' ');
-				if (words.Length == 4 && words[0] == "reward") server.Reward(words[1], int.Parse(words[2]), int.Parse(words[3]));
-			}
-		}) { IsBackground = true }.Start();
-		server.Build(args).Run();
+		new GameServer().Build(args).Run();
 	}
 
 	public WebApplication Build(string[] args)
@@ -46,6 +35,7 @@ public class GameServer
 		builder.Logging.SetMinimumLevel(LogLevel.Warning);
 		WebApplication app = builder.Build();
 		app.MapGet("/heroevo_pvp.php", (HttpRequest request) => Answer(request.Query.ToDictionary(q => q.Key, q => q.Value.ToString())));
+		app.MapGet("/reward", (string id, int rubies, int stones) => { Reward(id, rubies, stones); return "OK"; });
 		return app;
 	}
 
