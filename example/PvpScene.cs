@@ -23,9 +23,9 @@ public static partial class Scenes
 			m.myRankingLabel = Label(main, "MyRankingLabel");
 			m.autoPlayBt = Obj("AutoPlayBt", main, active: false);
 			m.basicMemberRows = new GameObject[45];
-			for (int i = 0; i < 45; i++) m.basicMemberRows[i] = MemberRow<MemberListBasic>(basicList, "MemberBasic", i + 1);
+			for (int i = 0; i < 45; i++) m.basicMemberRows[i] = MemberRow(basicList, "MemberBasic", i + 1, false);
 			m.rareMemberRows = new GameObject[5];
-			for (int i = 0; i < 5; i++) m.rareMemberRows[i] = MemberRow<MemberListRare>(rareList, "MemberRare", i + 1);
+			for (int i = 0; i < 5; i++) m.rareMemberRows[i] = MemberRow(rareList, "MemberRare", i + 1, true);
 		});
 		Add<PvpServerManager>(Obj("PvpServerManager"));
 
@@ -38,12 +38,12 @@ public static partial class Scenes
 		});
 	}
 
-	static GameObject MemberRow<T>(GameObject list, string name, int num) where T : Component
+	static GameObject MemberRow(GameObject list, string name, int num, bool rare)
 	{
 		GameObject row = Obj(name + num, list, active: false);
 		UISprite sprite = Sprite(row, "HeroSprite");
-		if (typeof(T) == typeof(MemberListBasic)) Add<MemberListBasic>(row, r => { r.memberListNum = num; r.heroSprite = sprite; });
-		else Add<MemberListRare>(row, r => { r.memberListNum = num; r.heroSprite = sprite; });
+		if (rare) Add<MemberListRare>(row, r => { r.memberListNum = num; r.heroSprite = sprite; });
+		else Add<MemberListBasic>(row, r => { r.memberListNum = num; r.heroSprite = sprite; });
 		return row;
 	}
 
@@ -77,9 +77,7 @@ public static partial class Scenes
 			string type = seat <= 5 ? "basic" : "rare";
 			float x = 1f + (seat - 1) % 5, y = seat <= 5 ? 0.5f : -1f;
 			int num = seat;
-			GameObject user = Obj("UserHero" + seat, null, -x, y, "userhero" + seat);
-			Add<tk2dSprite>(user);
-			GameObject userBar = Obj("EnergyBar", user, 0f, 0.5f, active: false);
+			GameObject user = PvpHero("UserHero" + seat, "userhero" + seat, -x, y, out GameObject userBar);
 			Add<PVPHeroControlUser>(user, h =>
 			{
 				h.heroSeatNum = num;
@@ -88,9 +86,7 @@ public static partial class Scenes
 				h.heroEnergybar = Add<tk2dUIProgressBar>(userBar);
 				h.damageNumLabel = DamageLabel(user);
 			});
-			GameObject opp = Obj("OppHero" + seat, null, x, y, "opphero" + seat);
-			Add<tk2dSprite>(opp);
-			GameObject oppBar = Obj("EnergyBar", opp, 0f, 0.5f, active: false);
+			GameObject opp = PvpHero("OppHero" + seat, "opphero" + seat, x, y, out GameObject oppBar);
 			Add<PVPHeroControlOppenent>(opp, h =>
 			{
 				h.oppSeatNum = num;
@@ -100,5 +96,14 @@ public static partial class Scenes
 				h.damageNumLabel = DamageLabel(opp);
 			});
 		}
+	}
+
+	/// <summary>A seated fighter of the PvP battle, with its energy bar hidden until its control shows it.</summary>
+	static GameObject PvpHero(string name, string tag, float x, float y, out GameObject bar)
+	{
+		GameObject hero = Obj(name, null, x, y, tag);
+		Add<tk2dSprite>(hero);
+		bar = Obj("EnergyBar", hero, 0f, 0.5f, active: false);
+		return hero;
 	}
 }
