@@ -53,19 +53,22 @@ public class PvpManager : MonoBehaviour {
 		heroEnergyNum = new int[10];
 		heroSpeedNum = new float[10];
 		for (int i = 0; i < 10; i++) {
-			int[] remain = i < 5 ? RemainMembers (0, ownedBasic) : RemainMembers (5, ownedRare);
-			if (pvpHeroMemberNum [i] == 0 && remain.Length > 0) {
-				pvpHeroMemberNum [i] = remain [0];
-				StatController.instance.SetPrefs ("pvpHeroSit" + (i + 1), remain [0]);
+			bool basic = i < 5;
+			if (pvpHeroMemberNum [i] == 0) {
+				int[] remain = basic ? RemainMembers (0, ownedBasic) : RemainMembers (5, ownedRare);
+				if (remain.Length > 0) {
+					pvpHeroMemberNum [i] = remain [0];
+					StatController.instance.SetPrefs ("pvpHeroSit" + (i + 1), remain [0]);
+				}
 			}
 			int id = pvpHeroMemberNum [i];
-			seatSprites [i].spriteName = (i < 5 ? "hero" : "nhero") + id;
+			seatSprites [i].spriteName = (basic ? "hero" : "nhero") + id;
 			if (id == 0) {
 				continue;
 			}
-			heroAttackNum [i] = i < 5 ? info.heroAttackNum [id - 1] : info.rareHeroAttackNum [id - 1];
-			heroEnergyNum [i] = i < 5 ? info.heroEnergyNum [id - 1] : info.rareHeroEnergyNum [id - 1];
-			heroSpeedNum [i] = i < 5 ? info.heroSpeedNum [id - 1] : info.rareHeroSpeedNum [id - 1];
+			heroAttackNum [i] = (basic ? info.heroAttackNum : info.rareHeroAttackNum) [id - 1];
+			heroEnergyNum [i] = (basic ? info.heroEnergyNum : info.rareHeroEnergyNum) [id - 1];
+			heroSpeedNum [i] = (basic ? info.heroSpeedNum : info.rareHeroSpeedNum) [id - 1];
 		}
 		remainBasicHeroMemberNum = RemainMembers (0, ownedBasic);
 		remainRareHeroMemberNum = RemainMembers (5, ownedRare);

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.Logging;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,10 +17,7 @@ public class Play
 
 	static Play()
 	{
-		WebApplicationBuilder builder = WebApplication.CreateBuilder(new[] { "--urls", "http://127.0.0.1:0" });
-		builder.Logging.ClearProviders();
-		WebApplication app = builder.Build();
-		app.MapGet("/heroevo_pvp.php", (HttpRequest request) => Server.Answer(request.Query.ToDictionary(q => q.Key, q => q.Value.ToString())));
+		WebApplication app = GameServer.Build(new[] { "--urls", "http://127.0.0.1:0" }, () => Server);
 		app.StartAsync().Wait();
 		Environment.SetEnvironmentVariable("http_proxy", app.Urls.First());
 	}

@@ -26,16 +26,18 @@ public class GameServer
 
 	public static void Main(string[] args)
 	{
-		new GameServer().Build(args).Run();
+		var server = new GameServer();
+		Build(args, () => server).Run();
 	}
 
-	public WebApplication Build(string[] args)
+	/// <summary>The web server, answering from whichever state <paramref name="current"/> gives.</summary>
+	public static WebApplication Build(string[] args, Func<GameServer> current)
 	{
 		WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
 		builder.Logging.SetMinimumLevel(LogLevel.Warning);
 		WebApplication app = builder.Build();
-		app.MapGet("/heroevo_pvp.php", (HttpRequest request) => Answer(request.Query.ToDictionary(q => q.Key, q => q.Value.ToString())));
-		app.MapGet("/reward", (string id, int rubies, int stones) => { Reward(id, rubies, stones); return "OK"; });
+		app.MapGet("/heroevo_pvp.php", (HttpRequest request) => current().Answer(request.Query.ToDictionary(q => q.Key, q => q.Value.ToString())));
+		app.MapGet("/reward", (string id, int rubies, int stones) => { current().Reward(id, rubies, stones); return "OK"; });
 		return app;
 	}
 
