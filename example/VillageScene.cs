@@ -329,6 +329,16 @@ public static partial class Scenes
 			g.detailGuardianName = Label(g.detailPopUp, "GuardianName");
 			g.detailGuardianInfo = Label(g.detailPopUp, "GuardianStory");
 		});
+		for (int i = 1; i <= 5; i++)
+		{
+			GameObject row = Obj("GuardianRow" + i, pop, tag: "guardian_list");
+			int id = i;
+			Add<GuardianList>(row, r =>
+			{
+				r.guardianNum = id;
+				r.guardianLevelLabel = Label(row, "LevelLabel");
+			});
+		}
 		return pop;
 	}
 

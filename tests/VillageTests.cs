@@ -158,8 +158,14 @@ public class VillageTests
 		Assert.Contains("Rubys = 50", play.Prefs());
 		Assert.Matches("guardian_[1-5] = 1", play.Prefs());
 		Assert.Contains("GuardianName (0, 0) text=\"Guardian of", play.Type("show GuardianDetail"));
+		string called = System.Text.RegularExpressions.Regex.Match(play.Prefs(), "guardian_([1-5])").Groups[1].Value;
+		Assert.Contains("LevelLabel (0, 0) text=\"1/10\"", play.Type("show GuardianRow" + called));
 		play.Type("click Pop_Guardian DetailPopUpClose", "click Pop_Guardian PurchaseCheckPopupOpen");
 		Assert.Equal("", play.Shown("GuardianCheckPop"));
+		play.Type("click GuardianRow" + called + " DetailViewAction");
+		Assert.Equal(1, play.Count("BigGuardian" + called + "(Clone) [big_guardian]"));
+		play.Type("click Pop_Guardian DetailPopUpClose", "wait 0.1");
+		Assert.Equal(0, play.Count("[big_guardian]"));
 	}
 
 	[Fact]
