@@ -45,7 +45,6 @@ public class BossMobListItem : MonoBehaviour {
 
 	void Start () 
 	{
-		ListInfoLoad();
 	}
 	
 	void ListInfoLoad ()

@@ -30,6 +30,7 @@ public class NavigationManager : MonoBehaviour {
 	}
 
 	void Start () {
+		Time.timeScale = 1;
 		BgmChanger ();
 	}
 

@@ -24,7 +24,8 @@ public class tk2dSpriteAnimationClip
 	public string name;
 }
 
-/// <summary>A clip plays for ClipLength seconds of scaled time, then AnimationCompleted is called once.</summary>
+/// <summary>A clip plays for ClipLength seconds of scaled time, then AnimationCompleted is called once; playing the clip
+/// that is already playing lets it go on.</summary>
 public class tk2dSpriteAnimator : MonoBehaviour
 {
 	public const float ClipLength = 0.5f;
@@ -34,6 +35,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public void Play(string name)
 	{
+		if (CurrentClip != null && CurrentClip.name == name) return;
 		CurrentClip = new tk2dSpriteAnimationClip { name = name };
 		playedFor = 0f;
 	}

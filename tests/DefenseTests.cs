@@ -24,7 +24,8 @@ public class DefenseTests
 	[Fact]
 	public void HeroesKillACalledBossForItsRewardAndTheTimerStartsAgain()
 	{
-		var play = new Play("ClearHeroLevel=20", "UpgradeLevelHero20=1", "LevelHero20=5", "Rubys=10", "bossCallTimeNow=100");
+		// Eight heroes with boots hit faster than the death clip lasts; the clip still completes once.
+		var play = new Play("ClearHeroLevel=20", "UpgradeLevelHero20=100", "LevelHero20=8", "powerup_boot=20", "Rubys=10", "bossCallTimeNow=100");
 		play.Type("open Pop_BossList", "click BossRow1 RequestBossCallByRuby", "close Pop_BossList", "wait 1");
 		string log = play.Type("wait 10");
 		Assert.Contains("score new leaderboard3 1", log);
@@ -69,8 +70,8 @@ public class DefenseTests
 		play.Type("click BossRow1 RequestBossCallByRuby", "wait 1");
 		Assert.Equal("", play.Shown("boss1(Clone)"));
 
-		var defending = new Play("Rubys=10");
-		defending.Type("open Pop_BossList", "click BossRow1 RequestBossCallByRuby", "close Pop_BossList", "open Pop_BossList");
+		var defending = new Play("bossCallTimeNow=599");
+		defending.Type("wait 2", "open Pop_BossList");
 		Assert.DoesNotContain("CallBt", defending.Type("show BossRow1"));
 	}
 }

@@ -43,6 +43,7 @@ public class DungeonTests
 		Assert.Contains("ExitPopup", ad.Type("show ExitPopup"));
 		ad.Type("click DungeonStageManager GoVillage", "wait 0.1");
 		Assert.Equal("Village", UnityEngine.Engine.SceneName);
+		Assert.Equal(1f, UnityEngine.Time.timeScale);
 
 		var paid = new Play("ClearHeroLevel=10", "UpgradeLevelHero10=1", "LevelHero10=3", "speedUpInfinite=1");
 		paid.Type("click NavigationManager GoDungeon", "wait 1");
