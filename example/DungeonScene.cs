@@ -36,7 +36,8 @@ public static partial class Scenes
 			m.slimeObject.tag = "slime";
 			Add<tk2dSprite>(m.slimeObject);
 			Add<EnemyControl>(m.slimeObject, e => e.damageNumLabel = DamageLabel(m.slimeObject));
-			m.slimeAttackEffect = Projectiles<AttackEffectRival>("SlimeAttackEffect", "slimeAttack");
+			// The shot lands at x -3.5; its 4-wide box reaches a hero placed as far left as -5.5.
+			m.slimeAttackEffect = Projectiles<AttackEffectRival>("SlimeAttackEffect", "slimeAttack", 4f);
 			m.damageEffect = Effect("SlimeDamageEffect");
 		});
 

@@ -51,15 +51,15 @@ public static partial class Scenes
 		return effects;
 	}
 
-	/// <summary>Three tagged attack prefabs, each with a trigger box and its flight script.</summary>
-	static GameObject[] Projectiles<T>(string name, string tag) where T : Component
+	/// <summary>Three tagged attack prefabs, each with a trigger box of that width and its flight script.</summary>
+	static GameObject[] Projectiles<T>(string name, string tag, float width = 0.5f) where T : Component
 	{
 		var attacks = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
 			attacks[i] = Engine.Prefab(name + (i + 1));
 			attacks[i].tag = tag;
-			Add<BoxCollider2D>(attacks[i], c => c.size = new Vector2(0.5f, 0.5f));
+			Add<BoxCollider2D>(attacks[i], c => c.size = new Vector2(width, 0.5f));
 			Add<T>(attacks[i]);
 		}
 		return attacks;
