@@ -77,5 +77,7 @@ public static partial class Scenes
 			g.godEnergySet = godEnergySet;
 			g.godEnergySlider = Slider(godEnergySet, "GodEnergySlider");
 		});
+
+		Walls((wall, side) => Add<WallBattle>(wall, w => w.wallName = side));
 	}
 }

@@ -84,6 +84,22 @@ public static partial class Scenes
 		speedUpSprite2 = Sprite(paidSpeedUpBt, "SpeedUpSprite2");
 	}
 
+	/// <summary>The field's four walls, each a trigger box given its wall script by its side.</summary>
+	static void Walls(Action<GameObject, string> script)
+	{
+		script(Wall("WallTop", 0f, 3.2f, 12f, 0.4f), "top");
+		script(Wall("WallBottom", 0f, -3.2f, 12f, 0.4f), "bottom");
+		script(Wall("WallLeft", -6.6f, 0f, 0.4f, 6f), "left");
+		script(Wall("WallRight", 6.6f, 0f, 0.4f, 6f), "right");
+	}
+
+	static GameObject Wall(string name, float x, float y, float width, float height)
+	{
+		GameObject wall = Obj(name, null, x, y);
+		Add<BoxCollider2D>(wall, c => c.size = new Vector2(width, height));
+		return wall;
+	}
+
 	/// <summary>A damage number shown over a fighter: a child text mesh that the scripts copy.</summary>
 	static tk2dTextMesh DamageLabel(GameObject parent) { return Add<tk2dTextMesh>(Obj("DamageLabel", parent, 0f, 0.6f)); }
 

@@ -39,6 +39,9 @@ public static partial class Scenes
 
 		GameObject newHeroPop = Obj("Pop_NewHero", ui, active: false);
 		Add<NewHeroPopUp>(newHeroPop);
+		GameObject newHeroLight = Obj("NewHeroLight", newHeroPop);
+		Add<Renderer>(newHeroLight);
+		Add<EffectsInside>(newHeroLight);
 		Add<HeroManager>(Obj("HeroManager"), h =>
 		{
 			h.heroObjectList = new GameObject[50];
@@ -121,13 +124,11 @@ public static partial class Scenes
 		GameObject package = Obj("Package", null, 5f, -2f);
 		Add<BoxCollider2D>(package);
 		Add<PackageLauncher>(package);
+		Add<SelectArrow>(Obj("SelectArrow", package, 0f, 0.8f));
 		Add<PvpLauncher>(Obj("PvpLauncher"));
 		PvpParts(pvpPop, serverPop);
 
-		Wall("WallTop", "top", 0f, 3.2f, 12f, 0.4f);
-		Wall("WallBottom", "bottom", 0f, -3.2f, 12f, 0.4f);
-		Wall("WallLeft", "left", -6.6f, 0f, 0.4f, 6f);
-		Wall("WallRight", "right", 6.6f, 0f, 0.4f, 6f);
+		Walls((wall, side) => Add<WallManager>(wall, w => w.wallName = side));
 	}
 
 	static GameObject HeroPrefab(int id)
@@ -139,13 +140,6 @@ public static partial class Scenes
 		Add<BoxCollider2D>(hero, c => c.size = new Vector2(0.4f, 0.4f));
 		Add<HeroControl>(hero, c => { c.heroIdNum = id; c.heroType = "basic"; });
 		return hero;
-	}
-
-	static void Wall(string name, string side, float x, float y, float width, float height)
-	{
-		GameObject wall = Obj(name, null, x, y);
-		Add<BoxCollider2D>(wall, c => c.size = new Vector2(width, height));
-		Add<WallManager>(wall, w => w.wallName = side);
 	}
 
 	static void DefenseManager(GameObject ui)
