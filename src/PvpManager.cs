@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using System.Linq;
 
 /// <summary>
 /// The PvP popup: the team's ten seats (1 to 5 hero tiers, 6 to 10 awakened heroes) with the stats
@@ -43,8 +42,6 @@ public class PvpManager : MonoBehaviour {
 	//좌석 정보: 빈 좌석은 아직 앉지 않은 보유 용사로 채움
 	public void SeatRefresh () {
 		HeroInfoManager info = HeroInfoManager.Instance;
-		int[] ownedBasic = Enumerable.Range (1, info.heroesGetNum).ToArray ();
-		int[] ownedRare = Enumerable.Range (1, info.rareHeroLevelNum.Length).Where (id => info.rareHeroLevelNum [id - 1] != 0).ToArray ();
 
 		for (int i = 0; i < 10; i++) {
 			pvpHeroMemberNum [i] = StatController.instance.GetPrefsInt ("pvpHeroSit" + (i + 1));
@@ -55,7 +52,7 @@ public class PvpManager : MonoBehaviour {
 		for (int i = 0; i < 10; i++) {
 			bool basic = i < 5;
 			if (pvpHeroMemberNum [i] == 0) {
-				int[] remain = basic ? RemainMembers (0, ownedBasic) : RemainMembers (5, ownedRare);
+				int[] remain = RemainMembers (basic);
 				if (remain.Length > 0) {
 					pvpHeroMemberNum [i] = remain [0];
 					StatController.instance.SetPrefs ("pvpHeroSit" + (i + 1), remain [0]);
@@ -70,12 +67,34 @@ public class PvpManager : MonoBehaviour {
 			heroEnergyNum [i] = (basic ? info.heroEnergyNum : info.rareHeroEnergyNum) [id - 1];
 			heroSpeedNum [i] = (basic ? info.heroSpeedNum : info.rareHeroSpeedNum) [id - 1];
 		}
-		remainBasicHeroMemberNum = RemainMembers (0, ownedBasic);
-		remainRareHeroMemberNum = RemainMembers (5, ownedRare);
+		remainBasicHeroMemberNum = RemainMembers (true);
+		remainRareHeroMemberNum = RemainMembers (false);
 	}
 
-	int[] RemainMembers (int firstSeat, int[] owned) {
-		return owned.Where (id => System.Array.IndexOf (pvpHeroMemberNum, id, firstSeat, 5) < 0).ToArray ();
+	//보유 용사 중 그 줄(1~5 용사, 6~10 각성용사)에 아직 앉지 않은 용사 번호
+	int[] RemainMembers (bool basic) {
+		HeroInfoManager info = HeroInfoManager.Instance;
+		int firstSeat = basic ? 0 : 5;
+		int candidateNum = basic ? info.heroesGetNum : info.rareHeroLevelNum.Length;
+		int[] found = new int[candidateNum];
+		int count = 0;
+		for (int id = 1; id <= candidateNum; id++) {
+			bool seated = false;
+			for (int seat = firstSeat; seat < firstSeat + 5; seat++) {
+				if (pvpHeroMemberNum [seat] == id) {
+					seated = true;
+				}
+			}
+			if (!seated && (basic || info.rareHeroLevelNum [id - 1] != 0)) {
+				found [count] = id;
+				count++;
+			}
+		}
+		int[] remain = new int[count];
+		for (int i = 0; i < count; i++) {
+			remain [i] = found [i];
+		}
+		return remain;
 	}
 
 	//좌석 버튼: 1~5는 용사 목록, 6~10은 각성용사 목록

@@ -11,7 +11,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static string GetString(string key, string defaultValue = "") { return PlayerPrefs.GetString(key, defaultValue); }
 		public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
 		public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-		public static void DeleteAll() { PlayerPrefs.DeleteAll(); }
 	}
 
 	public struct ObscuredString

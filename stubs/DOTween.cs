@@ -10,8 +10,8 @@ namespace DG.Tweening
 	public delegate void TweenCallback();
 
 	public enum Ease { Linear, InOutQuad, InOutCubic, InOutQuint, InOutCirc, InOutFlash }
-	public enum LoopType { Restart, Yoyo, Incremental }
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum LoopType { Restart, Yoyo }
+	public enum RotateMode { Fast, LocalAxisAdd }
 
 	enum Property { LocalPosition, Position, Scale, Rotation, None }
 

@@ -1,8 +1,7 @@
 // Stand-in for Stan's Assets game services: Singleton<T>, the leaderboard and achievement manager
-// (scores and achievements are logged and kept, nothing is sent) and the Google Play player, whose
+// (scores and achievements are logged, nothing is sent) and the Google Play player, whose
 // id comes from PLAYER_ID, else a fixed local id; SIGNED_IN=no plays signed out. Signing in is a
 // service that is not rebuilt.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace SA.Common.Pattern
@@ -29,18 +28,13 @@ namespace SA.Common.Pattern
 
 public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceManager>
 {
-	public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-	public readonly List<string> achievements = new List<string>();
-
 	public void SubmitScore(string leaderboardId, long score)
 	{
-		scores[leaderboardId] = score;
 		Debug.Log("score " + leaderboardId + " " + score);
 	}
 
 	public void UnlockAchievement(string achievementId)
 	{
-		if (!achievements.Contains(achievementId)) achievements.Add(achievementId);
 		Debug.Log("achievement " + achievementId);
 	}
 }

@@ -28,9 +28,9 @@ public class tk2dSpriteAnimationClip
 /// that is already playing lets it go on.</summary>
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	public const float ClipLength = 0.5f;
+	const float ClipLength = 0.5f;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
-	public tk2dSpriteAnimationClip CurrentClip { get; private set; }
+	tk2dSpriteAnimationClip CurrentClip;
 	float playedFor;
 
 	public void Play(string name)

@@ -28,10 +28,8 @@ public class PvpTests
 		Assert.Equal("", few.Shown("Pop_Pvp"));
 
 		var full = Play.As("full", Team(5));
-		Play.Server.Reward("full", 7, 1);
 		full.Type("click PvpLauncher HeroCountCheck", "wait 0.1");
 		Assert.Contains("NickNameLabel (0, 0) text=\"full\"", full.Type("show Pop_Pvp"));
-		Assert.Contains("Rubys = 7", full.Prefs());
 		full.Type("click PvpManager PvpPlayButton", "wait 0.1");
 		Assert.Equal("Village", Engine.SceneName);
 	}

@@ -16,7 +16,7 @@ public class GameServer
 	class Player
 	{
 		public string id;
-		public int clearDungeon, score, played, rewardRubies, rewardStones;
+		public int clearDungeon, score, rewardRubies, rewardStones;
 		public int tickets = 5;
 		public int fireCount = 3;
 		public string seats, attacks, energies, speeds;
@@ -90,7 +90,6 @@ public class GameServer
 			}
 			if (Get("Type_PvpPlay") != null)
 			{
-				player.played += Number("PlayCount");
 				player.score += Number("GetPvpScore");
 				player.tickets = Math.Max(0, player.tickets - Number("TicketUsed"));
 				player.fireCount = Math.Max(0, player.fireCount + Number("FireCharge") - Number("FireUsed"));
