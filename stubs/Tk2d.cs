@@ -21,7 +21,7 @@ public class tk2dUIProgressBar : MonoBehaviour
 
 public class tk2dSpriteAnimationClip
 {
-	public string name;
+	internal string name;
 }
 
 /// <summary>A clip plays for ClipLength seconds of scaled time, then AnimationCompleted is called once; playing the clip
