@@ -223,8 +223,8 @@ public class BattleStageManager : MonoBehaviour {
 
     public string GetCommaText(int number)
     {
-        // 1234567 becomes "1,234,567", and zero formats as an empty string.
-        string numberText = string.Format("{0:#,###}", number);
+        // 1234567 becomes "1,234,567", and zero "0".
+        string numberText = string.Format("{0:#,##0}", number);
         return numberText;
     }
 

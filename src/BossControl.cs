@@ -127,7 +127,8 @@ public class BossControl : MonoBehaviour {
 	void DeadAction ()
 	{
 		// The death clip name depends on bossObjectNum; the clear runs only when that clip
-		// completes.
+		// completes. The walk stops, so it can't also end as a failure.
+		gameObject.transform.DOKill();
 		anim.Play("Boss_dead" + bossObjectNum.ToString());
 		anim.AnimationCompleted = HitCompleteDelegate;
 	}

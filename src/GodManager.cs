@@ -121,7 +121,7 @@ public class GodManager : MonoBehaviour {
 			godEnergySlider.value = monsterEnergyFloat;
 		}
 		// 에너지가 0일 때
-		else
+		if(monsterNowEnergy <= 0)
 		{
 			// 스테이지 멈추기
 			battleStageManagerScript.battleCondition = "stop";

@@ -47,11 +47,11 @@ public class HeroControl : MonoBehaviour {
 	public void HeroMoveRepeating () {
 		float jumpTimeNum = Random.Range(2f, 15f);
 		// The string overload is used so the coroutine can be stopped by name; the random value is
-		// passed, but HeroMoveRepeat takes no parameter.
+		// passed to HeroMoveRepeat.
 		StartCoroutine("HeroMoveRepeat", jumpTimeNum);
 	}
 
-	public IEnumerator HeroMoveRepeat () {
+	public IEnumerator HeroMoveRepeat (float jumpTimeNum) {
 		float repeatNum = Random.Range(6f, 13f);
 		
 		HeroMoving();
@@ -133,7 +133,7 @@ public class HeroControl : MonoBehaviour {
 				// is shown instead.
 				if(heroIdNum < heroManagerScript.limitHeroNum){
 					multiTouchCheck = 0;
-					CancelInvoke();
+					CancelInvoke("TouchNumReduce");
 
 					StartCoroutine(EvolutionAction());
 				}else{
@@ -202,7 +202,7 @@ public class HeroControl : MonoBehaviour {
 			multiTouchCheck--;
 		} else {
 			multiTouchCheck = 0;
-			CancelInvoke();
+			CancelInvoke("TouchNumReduce");
 		}
 	}
 

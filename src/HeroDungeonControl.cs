@@ -167,7 +167,7 @@ public class HeroDungeonControl : MonoBehaviour {
 		// Dragging only works while the hero is between x -6 and -0.5; Update snaps it back if it
 		// leaves the wider range.
 		if (gameObject.transform.position.x <= -0.5f) {
-			if (gameObject.transform.position.x >= -6f) {
+			if (gameObject.transform.position.x >= -6.5f) {
 
 				Vector3 curPos = new Vector3(Input.mousePosition.x - posX, dist.y, dist.z);
 				Vector3 worldPos = Camera.main.ScreenToWorldPoint(curPos);
@@ -226,8 +226,7 @@ public class HeroDungeonControl : MonoBehaviour {
 
 	//heroEnergyBar ref
 	void HeroReduceEnergy(){
-		// A hit that takes energy to zero or below only updates the bar; the hero is removed on
-		// the next hit after that, and the bar value can go negative.
+		// A hit that takes energy to zero or below also removes the hero.
 		if (heroNowEnergy > 0) {
 
 			int increaseMonsterAttckPower = dungeonStageManagerScript.monsterAttackPower;
@@ -237,7 +236,8 @@ public class HeroDungeonControl : MonoBehaviour {
 
 			heroEnergybar.Value = moveToDis;
 
-		} else if (heroNowEnergy <= 0) {
+		}
+		if (heroNowEnergy <= 0) {
 			//hero destroy
 			DestroyHero();
 		}

@@ -84,8 +84,8 @@ public class PVPHeroControlOppenent : MonoBehaviour
         attackPower = HeroInfoManager.Instance.pvpOpponentHeroAttackNum[oppSeatNum - 1];
 
 
-        // hero energy setting. energy amount 8000 is default and index number depends on hero seat number.
-        oppMaxEnergy = 8000 * oppSeatNum;
+        // hero energy setting. index number depends on hero seat number.
+        oppMaxEnergy = HeroInfoManager.Instance.pvpOpponentHeroEnergyNum[oppSeatNum - 1];
 
         oppNowEnergy = oppMaxEnergy;
     }
@@ -216,8 +216,7 @@ public class PVPHeroControlOppenent : MonoBehaviour
 
     void OppReduceEnergy(int attackNum)
     {
-        // The hit that takes energy to zero or below only updates the bar; the hero is removed on
-        // the next hit after that.
+        // The hit that takes energy to zero or below also removes the hero.
         if (oppNowEnergy > 0)
         {
             oppNowEnergy = oppNowEnergy - attackNum;
@@ -226,7 +225,7 @@ public class PVPHeroControlOppenent : MonoBehaviour
 
             oppEnergybar.Value = normalizeValue;
         }
-        else if (oppNowEnergy <= 0)
+        if (oppNowEnergy <= 0)
         { 
             DestroyOppenent();
         }

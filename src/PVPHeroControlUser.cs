@@ -214,8 +214,7 @@ public class PVPHeroControlUser : MonoBehaviour
 
     void HeroReduceEnergy(int attackNum)
     {
-        // A hit that drops energy to zero or below only moves the bar; the next hit destroys the
-        // hero.
+        // A hit that drops energy to zero or below also destroys the hero.
         if (heroNowEnergy > 0)
         {
             heroNowEnergy = heroNowEnergy - attackNum;
@@ -224,7 +223,7 @@ public class PVPHeroControlUser : MonoBehaviour
 
             heroEnergybar.Value = normalizeValue;
         }
-        else if (heroNowEnergy <= 0)
+        if (heroNowEnergy <= 0)
         { 
             DestroyHero();
         }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using System.Security.Cryptography;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -100,9 +101,9 @@ public class PvpServerManager : MonoBehaviour {
 		StringBuilder pvpHeroSpeed = new StringBuilder();	
 		for(int i = 0; i < 10; i++){
 			if (i == 9){
-				pvpHeroSpeed.Append (pvpManagerScript.heroSpeedNum [i]);
+				pvpHeroSpeed.Append (pvpManagerScript.heroSpeedNum [i].ToString (CultureInfo.InvariantCulture));
 			} else {
-				pvpHeroSpeed.Append (pvpManagerScript.heroSpeedNum [i] + "|");
+				pvpHeroSpeed.Append (pvpManagerScript.heroSpeedNum [i].ToString (CultureInfo.InvariantCulture) + "|");
 			}
 		}
 		string pvpHeroSpeed_s = pvpHeroSpeed.ToString ();
@@ -163,22 +164,26 @@ public class PvpServerManager : MonoBehaviour {
 		} else {
 			char spiltAmount = ';';
 			string[] inforeceive = www.text.Split (spiltAmount);
-            
-			HeroInfoManager.Instance.pvpNickNamePlayer = inforeceive[0];
-			pvpManagerScript.pvpPlayTicket = int.Parse(inforeceive[1]);
-			pvpManagerScript.pvpScore = int.Parse(inforeceive[2]);
+			int playTicket, pvpScore, fireInfinite, fireCount;
+			// 응답 형식이 맞을 때만 반영하고, 보낸 정보를 리셋함
+			if (inforeceive.Length > 4 && int.TryParse(inforeceive[1], out playTicket) && int.TryParse(inforeceive[2], out pvpScore)
+			    && int.TryParse(inforeceive[3], out fireInfinite) && int.TryParse(inforeceive[4], out fireCount)) {
+				HeroInfoManager.Instance.pvpNickNamePlayer = inforeceive[0];
+				pvpManagerScript.pvpPlayTicket = playTicket;
+				pvpManagerScript.pvpScore = pvpScore;
 
-            //파이어 정보 갱신
-            HeroInfoManager.Instance.fireInfinite = int.Parse(inforeceive[3]);
-            HeroInfoManager.Instance.fireCount = int.Parse(inforeceive[4]);
+				//파이어 정보 갱신
+				HeroInfoManager.Instance.fireInfinite = fireInfinite;
+				HeroInfoManager.Instance.fireCount = fireCount;
+
+				//불필요한 정보 리셋
+				HeroInfoManager.Instance.pvpPlayed = 0;
+				HeroInfoManager.Instance.pvpBattlePoint = 0;
+				HeroInfoManager.Instance.fireCountReduce = 0;
+				HeroInfoManager.Instance.fireCharge = 0;
+				HeroInfoManager.Instance.ticketUsed = 0;
+			}
 		}
-
-		//불필요한 정보 리셋
-		HeroInfoManager.Instance.pvpPlayed = 0;
-		HeroInfoManager.Instance.pvpBattlePoint = 0;
-        HeroInfoManager.Instance.fireCountReduce = 0;
-        HeroInfoManager.Instance.fireCharge = 0;
-        HeroInfoManager.Instance.ticketUsed = 0;
 
 		//팝업 UI에 뿌리기
 		pvpManagerScript.UiInfoRefresh ();
@@ -263,7 +268,7 @@ public class PvpServerManager : MonoBehaviour {
 			string[] heroSpeed = inforeceive[4].Split (pilot_name);	//4.Hero 공속 정보
 			HeroInfoManager.Instance.pvpOpponentHeroSpeedNum = new float[10];
 			for (int i = 0; i < 10; i++) { 			//Hero 공격 속도 정보 for 문으로 빼기
-				HeroInfoManager.Instance.pvpOpponentHeroSpeedNum [i] = float.Parse (heroSpeed [i]);
+				HeroInfoManager.Instance.pvpOpponentHeroSpeedNum [i] = float.Parse (heroSpeed [i], CultureInfo.InvariantCulture);
 			}
 			
 			

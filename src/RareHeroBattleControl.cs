@@ -161,7 +161,7 @@ public class RareHeroBattleControl : MonoBehaviour {
 			float heroEnergyFloat = (float)heroNowEnergy / (float)heroMaxEnergy;
             heroEnergybar.Value = heroEnergyFloat;
 		}
-		else if(heroNowEnergy <= 0)
+		if(heroNowEnergy <= 0)
 		{
 			DestroyHero();
 		}
@@ -188,7 +188,7 @@ public class RareHeroBattleControl : MonoBehaviour {
 	{
 		if( gameObject.transform.position.x <= 0.8f)
 		{
-			if( gameObject.transform.position.x >= -6.0f)
+			if( gameObject.transform.position.x >= -6.5f)
 			{
 				// Only x follows the mouse; y and depth stay at the screen position from the
 				// press.

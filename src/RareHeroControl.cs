@@ -60,7 +60,7 @@ public class RareHeroControl : MonoBehaviour {
 		StartCoroutine ("HeroMoveRepeat", moveRandomRate);
 	}
 	
-	public IEnumerator HeroMoveRepeat(){
+	public IEnumerator HeroMoveRepeat(float moveRandomRate){
 		
 		float repeatNum = Random.Range (6f, 13f);
 		

@@ -223,6 +223,7 @@ public class RareHeroPopUp : MonoBehaviour
         // showing.
         mentLackStone.SetActive(false);
         mentLackStone.SetActive(true);
+        CancelInvoke("HideMentLackStone");
         Invoke("HideMentLackStone", 2.0f);
     }
 

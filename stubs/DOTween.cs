@@ -97,6 +97,11 @@ namespace DG.Tweening
 			return tween;
 		}
 
+		internal static void Kill(Transform target)
+		{
+			if (instance != null) foreach (Tweener tween in instance.tweens) if (tween.target == target) tween.target = null;
+		}
+
 		void LateUpdate()
 		{
 			foreach (Tweener tween in tweens.ToArray())
@@ -106,6 +111,12 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
+		/// <summary>Stops the transform's tweens where they are, without their OnComplete.</summary>
+		public static void DOKill(this Transform t)
+		{
+			TweenUpdater.Kill(t);
+		}
+
 		public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
 		{
 			return TweenUpdater.Add(t, Property.LocalPosition, endValue, duration);

@@ -78,18 +78,14 @@ public class PvpTests
 		Play.As("alice", Team(5));
 		var bob = Play.As("bob", Team(5, "SpecialPack4=1"));
 		bob.Type("click PvpManager PvpPlayButton", "wait 0.1", "click PvpBattleManager DragonButton", "wait 1.5");
-		string[] oppBars = bob.Type("show").Split('\n').Where(l => Regex.IsMatch(l, @"^\s*EnergyBar \(\d")).ToArray();
-		Assert.Equal(10, oppBars.Length);
-		Assert.DoesNotContain(oppBars, l => l.EndsWith("value=1"));
-
-		bob.Type("click PvpBattleManager DragonButton", "wait 3", "click PvpBattleManager DragonButton", "wait 3", "click PvpBattleManager DragonButton");
-		Assert.Contains("FireCountLabel (0, 0) text=\"0\"", bob.Type("show FireCountLabel"));
-		for (int i = 0; i < 60 && bob.Shown("PvpResult") == ""; i++) bob.Type("wait 1");
+		// Each fire takes 5000 or more, beyond what alice's heroes have, and fells them at once.
+		Assert.DoesNotContain(bob.Type("show").Split('\n'), l => Regex.IsMatch(l, @"^\s*EnergyBar \(\d"));
+		Assert.Contains("FireCountLabel (0, 0) text=\"2\"", bob.Type("show FireCountLabel"));
 		Assert.Contains("ResultLabel (0, 0) text=\"win\"", bob.Type("show PvpResult"));
 		bob.Type("wait 3.1", "click PvpLauncher HeroCountCheck", "wait 0.1");
 		string main = bob.Type("show PvpMain");
 		Assert.Contains("ScoreLabel (0, 0) text=\"20\"", main);
-		Assert.Contains("FireLabel (0, 0) text=\"0\"", main);
+		Assert.Contains("FireLabel (0, 0) text=\"2\"", main);
 	}
 
 	[Fact]
