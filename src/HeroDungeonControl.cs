@@ -164,8 +164,8 @@ public class HeroDungeonControl : MonoBehaviour {
 	void OnMouseDrag() {
 
 
-		// Dragging only works while the hero is between x -6 and -0.5; Update snaps it back if it
-		// leaves the wider range.
+		// Dragging only works while the hero is between x -6.5 and -0.5; Update snaps it back if it
+		// leaves that range.
 		if (gameObject.transform.position.x <= -0.5f) {
 			if (gameObject.transform.position.x >= -6.5f) {
 

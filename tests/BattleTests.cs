@@ -30,6 +30,12 @@ public class BattleTests
 		Assert.Matches("GodEnergySlider .* value=0\\.[0-9]", play.Type("show GodEnergySet"));
 		Assert.Matches("EnergyBar .* value=0\\.[0-9]", play.Type("show nhero1(Clone)"));
 		Assert.Contains("text=\"-50\"", play.Type("show nhero1(Clone)"));
+		// A hero dragged near the left edge can still be dragged back.
+		play.Type("drag nhero1(Clone) -6.3 -0.62", "drag nhero1(Clone) -3 -0.62");
+		Assert.Contains("(-3, -0.62)", play.Shown("nhero1(Clone)"));
+		// The blow that empties the god's energy ends the battle.
+		play.Type("click GodManager MonsterEnergyReduce 20000");
+		Assert.Equal("", play.Shown("GodEnergySet"));
 	}
 
 	[Fact]
@@ -48,7 +54,9 @@ public class BattleTests
 	public void LossWhenAllHeroesFallPaysOneToThreeStones()
 	{
 		var play = new Play("Coins=30000", "LevelRareHero1=1", "ClearHeroLevel=1", "UpgradeLevelHero1=1", "godMonsterLevel10=30");
-		play.Type("open Pop_GodList", "click GodRow10 GoGodBattle", "wait 8");
+		play.Type("open Pop_GodList", "click GodRow10 GoGodBattle");
+		// The blow that empties a hero's energy fells it.
+		for (int i = 0; i < 80; i++) Assert.DoesNotContain("value=-", play.Type("wait 0.1", "show nhero1(Clone)"));
 		Assert.Contains("ResultMent (0, 0) text=\"You Lost~\"", play.Type("show BattleResult"));
 		Assert.Contains("HeroAmountLabel (0, 0) text=\"0\"", play.Type("show UI"));
 		Assert.Matches("Stones = [1-3]\n", play.Prefs());

@@ -56,6 +56,12 @@ public class DefenseTests
 		Assert.DoesNotContain("bossKill1", play.Prefs());
 		Assert.Contains("Rubys = 0", play.Prefs());
 		Assert.Contains("text=\"09:59\"", play.Shown("BossTimeLabel"));
+
+		// Felled just before its walk ends, the boss is cleared once, so one boss comes next.
+		var late = new Play("Rubys=5", "guardian_1=25");
+		late.Type("open Pop_BossList", "click BossRow1 RequestBossCallByRuby", "close Pop_BossList", "wait 29.6");
+		late.Type("click boss1(Clone) BossDamage 5000", "wait 601");
+		Assert.Equal(1, late.Count("boss1(Clone) [boss]"));
 	}
 
 	[Fact]

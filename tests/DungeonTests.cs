@@ -11,6 +11,9 @@ public class DungeonTests
 		Assert.Contains("CoverFloorLabel (0, 0) text=\"5\"", play.Type("show Cover"));
 		Assert.Contains("AddGoldLabel (0, 0) text=\"10\"", play.Type("show UI"));
 		Assert.Equal(3, play.Count("hero10(Clone)"));
+		// A hero dragged near the left edge can still be dragged back.
+		play.Type("drag hero10(Clone) -6.3 -1", "drag hero10(Clone) -2 -1");
+		Assert.Contains("(-2, ", play.Shown("hero10(Clone)"));
 		play.Type("wait 10");
 		string prefs = play.Prefs();
 		Assert.Matches("ClearDungeonStage = ([5-9]|[1-9][0-9])\n", prefs);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -53,22 +54,30 @@ public class PvpTests
 	[Fact]
 	public void TheSyncFillsThePopupSetsAnOpponentAndPaysTheReward()
 	{
-		Play.Server = new GameServer();
-		Play.As("alice", Team(5, "ClearDungeonStage=20"));
-		var bob = Play.As("bob", Team(5, "ClearDungeonStage=18"));
-		Play.Server.Reward("bob", 30, 2);
-		bob.Type("click PvpLauncher HeroCountCheck", "wait 0.1");
-		string main = bob.Type("show PvpMain");
-		Assert.Contains("NickNameLabel (0, 0) text=\"bob\"", main);
-		Assert.Contains("TicketLabel (0, 0) text=\"5\"", main);
-		Assert.Contains("FireLabel (0, 0) text=\"3\"", main);
-		Assert.Contains("MyRankingLabel (0, 0) text=\"1\"", main);
-		Assert.Equal("alice", HeroInfoManager.Instance.pvpNickNameOpp);
-		Assert.Equal(new[] { 1, 2, 3, 4, 5, 1, 2, 3, 4, 5 }, HeroInfoManager.Instance.pvpOpponentHeroMemberNum);
-		Assert.Equal(1, HeroInfoManager.Instance.pvpRankingOpp);
-		Assert.Equal(new[] { "alice;0", "bob;0" }, Find<PvpServerManager>("PvpServerManager").rankerInfo);
-		Assert.Contains("Rubys = 30", bob.Prefs());
-		Assert.Contains("Stones = 2", bob.Prefs());
+		// Both devices write decimals with a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Play.Server = new GameServer();
+			Play.As("alice", Team(5, "ClearDungeonStage=20"));
+			var bob = Play.As("bob", Team(5, "ClearDungeonStage=18"));
+			Play.Server.Reward("bob", 30, 2);
+			bob.Type("click PvpLauncher HeroCountCheck", "wait 0.1");
+			string main = bob.Type("show PvpMain");
+			Assert.Contains("NickNameLabel (0, 0) text=\"bob\"", main);
+			Assert.Contains("TicketLabel (0, 0) text=\"5\"", main);
+			Assert.Contains("FireLabel (0, 0) text=\"3\"", main);
+			Assert.Contains("MyRankingLabel (0, 0) text=\"1\"", main);
+			Assert.Equal("alice", HeroInfoManager.Instance.pvpNickNameOpp);
+			Assert.Equal(new[] { 1, 2, 3, 4, 5, 1, 2, 3, 4, 5 }, HeroInfoManager.Instance.pvpOpponentHeroMemberNum);
+			Assert.Equal(0.995f, HeroInfoManager.Instance.pvpOpponentHeroSpeedNum[0]);
+			Assert.Equal(1, HeroInfoManager.Instance.pvpRankingOpp);
+			Assert.Equal(new[] { "alice;0", "bob;0" }, Find<PvpServerManager>("PvpServerManager").rankerInfo);
+			Assert.Contains("Rubys = 30", bob.Prefs());
+			Assert.Contains("Stones = 2", bob.Prefs());
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
