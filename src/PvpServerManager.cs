@@ -319,7 +319,7 @@ public class PvpServerManager : MonoBehaviour {
 
 		yield return www;
 
-		HeroInfoManager.Instance.pvpRankingPlayer = int.Parse(www.text);
+		int.TryParse(www.text, out HeroInfoManager.Instance.pvpRankingPlayer);	//응답이 숫자가 아니면 0 (순위 없음)
 		pvpManagerScript.myRankingLabel.text = GetCommaText( HeroInfoManager.Instance.pvpRankingPlayer );
 	}
 
@@ -335,7 +335,7 @@ public class PvpServerManager : MonoBehaviour {
 		
 		yield return www;
 		
-		HeroInfoManager.Instance.pvpRankingOpp = int.Parse(www.text);
+		int.TryParse(www.text, out HeroInfoManager.Instance.pvpRankingOpp);
 	}
 
 	public string GetCommaText(int number){
