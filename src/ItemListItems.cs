@@ -121,9 +121,7 @@ public class ItemListItems : MonoBehaviour {
 			break;
 		case "cooltime":
 			// Rounded to two decimals to drop float error: level 5 gives 5.6 - 0.2 * 4 = 4.8.
-			float num = Mathf.Round((coolTime_base - coolTime_upgrade * (itemLevelNum - 1)) * 100);
-			num = num/100f;
-			itemUpgradeManagerScript.itemNowNum_SpawnCoolTime = num;
+			itemUpgradeManagerScript.itemNowNum_SpawnCoolTime = Mathf.Round((coolTime_base - coolTime_upgrade * (itemLevelNum - 1)) * 100) / 100f;
 			floatNowNum = itemUpgradeManagerScript.itemNowNum_SpawnCoolTime;
 			floatUpgradeNum = floatNowNum - coolTime_upgrade;
 			maxFloatData = coolTime_max;

@@ -1,8 +1,6 @@
-using System;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using Random = UnityEngine.Random;
 
 /// <summary>
 /// Drives the seven upgradeable items: loads their table values, derives current stats from saved
@@ -111,28 +109,26 @@ public class ItemUpgradeManager : MonoBehaviour
 
 	public void ReloadItemsData()
 	{
-		int prefsInt = StatController.instance.GetPrefsInt("item_amount");
+		int amountLevel = StatController.instance.GetPrefsInt("item_amount");
 		// Stat grows linearly from level 1, so a saved level of 0 gives base minus one upgrade
 		// step; e.g. base 10, step 2, level 3 gives 14.
-		itemNowNum_HeroAmount = itemBaseNum[0] + itemUpgradeNum[0] * (prefsInt - 1);
-		float prefsInt2 = StatController.instance.GetPrefsInt("item_cooltime");
+		itemNowNum_HeroAmount = itemBaseNum[0] + itemUpgradeNum[0] * (amountLevel - 1);
+		float coolTimeLevel = StatController.instance.GetPrefsInt("item_cooltime");
 		// Cool time ignores the table and starts at 5.6 s, dropping 0.2 s per level, rounded to
 		// two decimals to strip float noise; level 4 gives 5.0.
-		float num = Mathf.Round((5.6f - 0.2f * (prefsInt2 - 1f)) * 100f);
-		num /= 100f;
-		itemNowNum_SpawnCoolTime = num;
-		int prefsInt3 = StatController.instance.GetPrefsInt("item_count");
-		itemNowNum_SpawnCount = itemBaseNum[2] + itemUpgradeNum[2] * (prefsInt3 - 1);
-		int prefsInt4 = StatController.instance.GetPrefsInt("item_levelup");
-		itemNowNum_SpawnLevel = itemBaseNum[3] + itemUpgradeNum[3] * (prefsInt4 - 1);
-		int prefsInt5 = StatController.instance.GetPrefsInt("item_autospawn");
+		itemNowNum_SpawnCoolTime = Mathf.Round((5.6f - 0.2f * (coolTimeLevel - 1f)) * 100f) / 100f;
+		int countLevel = StatController.instance.GetPrefsInt("item_count");
+		itemNowNum_SpawnCount = itemBaseNum[2] + itemUpgradeNum[2] * (countLevel - 1);
+		int levelUpLevel = StatController.instance.GetPrefsInt("item_levelup");
+		itemNowNum_SpawnLevel = itemBaseNum[3] + itemUpgradeNum[3] * (levelUpLevel - 1);
+		int autoSpawnLevel = StatController.instance.GetPrefsInt("item_autospawn");
 		// The three auto items count down: each level shortens the interval by the upgrade step,
 		// so a high level can reach zero or below.
-		itemNowNum_AutoSpawn = itemBaseNum[4] - itemUpgradeNum[4] * (prefsInt5 - 1);
-		int prefsInt6 = StatController.instance.GetPrefsInt("item_autoevolution");
-		itemNowNum_AutoEvolution = itemBaseNum[5] - itemUpgradeNum[5] * (prefsInt6 - 1);
-		int prefsInt7 = StatController.instance.GetPrefsInt("item_autoruby");
-		itemNowNum_AutoRuby = itemBaseNum[6] - itemUpgradeNum[6] * (prefsInt7 - 1);
+		itemNowNum_AutoSpawn = itemBaseNum[4] - itemUpgradeNum[4] * (autoSpawnLevel - 1);
+		int autoEvolutionLevel = StatController.instance.GetPrefsInt("item_autoevolution");
+		itemNowNum_AutoEvolution = itemBaseNum[5] - itemUpgradeNum[5] * (autoEvolutionLevel - 1);
+		int autoRubyLevel = StatController.instance.GetPrefsInt("item_autoruby");
+		itemNowNum_AutoRuby = itemBaseNum[6] - itemUpgradeNum[6] * (autoRubyLevel - 1);
 	}
 
 	public void AutoItemsRun()
@@ -144,12 +140,10 @@ public class ItemUpgradeManager : MonoBehaviour
 
 	public void AutoSpawnActivationCheck()
 	{
-		int prefsInt = StatController.instance.GetPrefsInt("itemActivation_autospawn");
-		if (prefsInt != 0)
+		if (StatController.instance.GetPrefsInt("itemActivation_autospawn") != 0)
 		{
 			autoSpawnObject.SetActive(true);
-			int prefsInt2 = StatController.instance.GetPrefsInt("itemOnOff_autospawn");
-			if (prefsInt2 == 1)
+			if (StatController.instance.GetPrefsInt("itemOnOff_autospawn") == 1)
 			{
 				autoSpawnSprite.spriteName = "icon_auto_spawn";
 			}
@@ -185,29 +179,27 @@ public class ItemUpgradeManager : MonoBehaviour
 			{
 				continue;
 			}
-			int a = itemNowNum_SpawnLevel;
-			int num = Random.Range(0, a);
+			int randomNumInstantiate = Random.Range(0, itemNowNum_SpawnLevel);
 			// Rolls above 4 are rerolled 70% of the time into 0..5, biasing spawns toward low
 			// indexes even at high spawn levels.
-			if (num > 4)
+			if (randomNumInstantiate > 4)
 			{
-				int num2 = Random.Range(0, 10);
-				if (num2 < 7)
+				if (Random.Range(0, 10) < 7)
 				{
-					num = Random.Range(0, 6);
+					randomNumInstantiate = Random.Range(0, 6);
 				}
 				else
 				{
-					num = Random.Range(0, a);
+					randomNumInstantiate = Random.Range(0, itemNowNum_SpawnLevel);
 				}
 			}
 			// Keeps the index below the last unlocked hero; anything at or above it falls back to
 			// index 0.
-			if (num >= HeroInfoManager.Instance.heroesGetNum - 1)
+			if (randomNumInstantiate >= HeroInfoManager.Instance.heroesGetNum - 1)
 			{
-				num = 0;
+				randomNumInstantiate = 0;
 			}
-			heroManagerScript.AddHeroInstantiate(num);
+			heroManagerScript.AddHeroInstantiate(randomNumInstantiate);
 		}
 	}
 
@@ -224,8 +216,7 @@ public class ItemUpgradeManager : MonoBehaviour
 
 	public void AutoSpawnOnOff()
 	{
-		int prefsInt = StatController.instance.GetPrefsInt("itemOnOff_autospawn");
-		if (prefsInt == 0)
+		if (StatController.instance.GetPrefsInt("itemOnOff_autospawn") == 0)
 		{
 			StatController.instance.SetPrefs("itemOnOff_autospawn", 1);
 			autoSpawnSprite.spriteName = "icon_auto_spawn";
@@ -240,12 +231,10 @@ public class ItemUpgradeManager : MonoBehaviour
 
 	public void AutoEvolutionActivationCheck()
 	{
-		int prefsInt = StatController.instance.GetPrefsInt("itemActivation_autoevolution");
-		if (prefsInt != 0)
+		if (StatController.instance.GetPrefsInt("itemActivation_autoevolution") != 0)
 		{
 			autoEvolutionObject.SetActive(true);
-			int prefsInt2 = StatController.instance.GetPrefsInt("itemOnOff_autoevolution");
-			if (prefsInt2 == 1)
+			if (StatController.instance.GetPrefsInt("itemOnOff_autoevolution") == 1)
 			{
 				autoEvolutionSprite.spriteName = "icon_auto_evolution";
 			}
@@ -265,35 +254,32 @@ public class ItemUpgradeManager : MonoBehaviour
 			itemNowNum_AutoEvolution = itemBaseNum[5] - itemUpgradeNum[5] * (autoevolution_itemLevelNum - 1);
 			StartCoroutine(AutoEvolutionTime(itemNowNum_AutoEvolution));
 			yield return new WaitForSeconds(itemNowNum_AutoEvolution);
-			int num = StatController.instance.GetPrefsInt("itemOnOff_autoevolution");
-			if (num != 1)
+			if (StatController.instance.GetPrefsInt("itemOnOff_autoevolution") != 1)
 			{
 				continue;
 			}
 			HeroInfoManager.Instance.HeroInfoLoad();
 			for (int i = 0; i < HeroInfoManager.Instance.heroesGetNum; i++)
 			{
-				int prefsInt = StatController.instance.GetPrefsInt("DontEvoHero" + (i + 1).ToString());
+				int dontEvoCheck = StatController.instance.GetPrefsInt("DontEvoHero" + (i + 1).ToString());
 				// Only a hero type with at least two copies and not flagged DontEvo is merged.
-				if (HeroInfoManager.Instance.heroesAmount[i] < 2 || prefsInt == 1)
+				if (HeroInfoManager.Instance.heroesAmount[i] < 2 || dontEvoCheck == 1)
 				{
 					continue;
 				}
-				int num2 = i + 1;
 				// The last hero type has no next stage, so it is skipped but still ends this
 				// cycle.
-				if (num2 < heroManagerScript.limitHeroNum)
+				if (i + 1 < heroManagerScript.limitHeroNum)
 				{
 					target = GameObject.FindGameObjectsWithTag("hero" + (i + 1));
-					GameObject[] array = target;
-					foreach (GameObject gameObject in array)
+					foreach (GameObject heroChild in target)
 					{
-						Destroy(gameObject.gameObject);
+						Destroy(heroChild);
 					}
 					// Count is taken after the destroy calls are queued; Unity defers Destroy to
 					// end of frame, so the array still holds them.
 					heroManagerScript.evolutionHeroAmount = target.Length;
-					heroManagerScript.evolutionTargetNum = i + 1 + 1;
+					heroManagerScript.evolutionTargetNum = i + 2;
 					heroManagerScript.evolutionSourceNum = i + 1;
 					heroManagerScript.EvolutionHeroes();
 				}
@@ -321,8 +307,7 @@ public class ItemUpgradeManager : MonoBehaviour
 
 	public void AutoEvolutionOnOff()
 	{
-		int prefsInt = StatController.instance.GetPrefsInt("itemOnOff_autoevolution");
-		if (prefsInt == 0)
+		if (StatController.instance.GetPrefsInt("itemOnOff_autoevolution") == 0)
 		{
 			StatController.instance.SetPrefs("itemOnOff_autoevolution", 1);
 			autoEvolutionSprite.spriteName = "icon_auto_evolution";
@@ -337,8 +322,7 @@ public class ItemUpgradeManager : MonoBehaviour
 
 	public void AutoRubyActivationCheck()
 	{
-		int prefsInt = StatController.instance.GetPrefsInt("itemActivation_autoruby");
-		if (prefsInt != 0)
+		if (StatController.instance.GetPrefsInt("itemActivation_autoruby") != 0)
 		{
 			autoRubyObject.SetActive(true);
 			StartCoroutine(AutoRuby());
@@ -359,9 +343,8 @@ public class ItemUpgradeManager : MonoBehaviour
 			int guardianLevel = guardianManagerScript.guardianNowNum[2];
 			// Upper bound of Random.Range for ints is exclusive, so the amount is 3 to guardian
 			// level + 4.
-			int num = Random.Range(3, guardianLevel + 5);
-			autoRubyAmountNum = num;
-			Vector3 position = new Vector3(-4.8f, -0f, 0f);
+			autoRubyAmountNum = Random.Range(3, guardianLevel + 5);
+			Vector3 position = new Vector3(-4.8f, 0f, 0f);
 			Instantiate(autoRubyReward, position, Quaternion.identity);
 			// Unlike the other loops this runs once; the next cycle starts only when the reward is
 			// collected in AutoRubyRewardAction.
@@ -374,13 +357,13 @@ public class ItemUpgradeManager : MonoBehaviour
 		int autoruby_itemLevelNum = StatController.instance.GetPrefsInt("item_autoruby");
 		itemNowNum_AutoRuby = itemBaseNum[6] - itemUpgradeNum[6] * (autoruby_itemLevelNum - 1);
 		int currentTime = StatController.instance.GetPrefsInt("currentTime_autoruby");
-		while ((float)currentTime < maxTime)
+		while (currentTime < maxTime)
 		{
 			yield return new WaitForSeconds(1f);
 			currentTime++;
 			// Saved every second so progress survives a quit mid-interval.
 			StatController.instance.SetPrefs("currentTime_autoruby", currentTime);
-			autoRubySlider.value = (float)currentTime / maxTime;
+			autoRubySlider.value = currentTime / maxTime;
 		}
 	}
 

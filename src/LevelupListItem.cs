@@ -81,11 +81,11 @@ public class LevelupListItem : MonoBehaviour
 			statSpeedLabel.text = HeroInfoManager.Instance.heroSpeedNum[heroIdNum - 1].ToString();
 			if (purchsePointType == "gold")
 			{
-				int num = (int)CsvLoader.Instance.levelUpData[heroIdNum - 1]["BasicPrice"];
-				int num2 = (int)CsvLoader.Instance.levelUpData[heroIdNum - 1]["AddPrice"];
+				int basicPrice = (int)CsvLoader.Instance.levelUpData[heroIdNum - 1]["BasicPrice"];
+				int addPrice = (int)CsvLoader.Instance.levelUpData[heroIdNum - 1]["AddPrice"];
 				// Gold cost grows quadratically: base + (level-1)·level·add; base 100, add 5,
 				// level 4 gives 160.
-				priceForLevelUp = num + (nowHeroLevel - 1) * num2 * nowHeroLevel;
+				priceForLevelUp = basicPrice + (nowHeroLevel - 1) * addPrice * nowHeroLevel;
 				pointForPurchaseLabel.text = priceForLevelUp.ToString();
 			}
 			else
@@ -122,23 +122,19 @@ public class LevelupListItem : MonoBehaviour
 
 	public void LevelUpAction()
 	{
-		if (purchsePointType == "gold" && priceForLevelUp <= (int)CoinManager.Instance.Coins)
+		if (purchsePointType == "gold" && priceForLevelUp <= CoinManager.Instance.Coins)
 		{
-			int num = HeroInfoManager.Instance.heroLevelNum[heroIdNum - 1];
-			int val = num + 1;
 			// Level is written to prefs before coins are removed; RefreshHeroLevelInfo reloads
 			// stats from there.
-			StatController.instance.SetPrefs("UpgradeLevelHero" + heroIdNum.ToString(), val);
+			StatController.instance.SetPrefs("UpgradeLevelHero" + heroIdNum.ToString(), HeroInfoManager.Instance.heroLevelNum[heroIdNum - 1] + 1);
 			CoinManager.Instance.RemoveCoins(priceForLevelUp);
 			RefreshHeroLevelInfo();
 			navigationManagerScript.ListUpgradeEffect();
 			SoundManager.Instance.PlaySound(SoundManager.Instance.levelUpClip);
 		}
-		else if (purchsePointType == "ruby" && priceForLevelUpByRuby <= (int)CoinManager.Instance.Rubys)
+		else if (purchsePointType == "ruby" && priceForLevelUpByRuby <= CoinManager.Instance.Rubys)
 		{
-			int num2 = HeroInfoManager.Instance.heroLevelNum[heroIdNum - 1];
-			int val2 = num2 + 1;
-			StatController.instance.SetPrefs("UpgradeLevelHero" + heroIdNum.ToString(), val2);
+			StatController.instance.SetPrefs("UpgradeLevelHero" + heroIdNum.ToString(), HeroInfoManager.Instance.heroLevelNum[heroIdNum - 1] + 1);
 			CoinManager.Instance.RemoveRubys(priceForLevelUpByRuby);
 			RefreshHeroLevelInfo();
 			navigationManagerScript.ListUpgradeEffect();

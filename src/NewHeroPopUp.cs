@@ -6,7 +6,7 @@ public class NewHeroPopUp : MonoBehaviour
 	private void OnEnable()
 	{
 		// Replays on every enable, so the pop-up punches each time it is shown.
-		base.gameObject.transform.DOPunchScale(new Vector3(0.2f, 0.2f, 0f), 0.8f, 10).SetEase(Ease.InOutCubic);
+		gameObject.transform.DOPunchScale(new Vector3(0.2f, 0.2f, 0f), 0.8f, 10).SetEase(Ease.InOutCubic);
 	}
 
 	private void Start()

@@ -197,12 +197,12 @@ public class PowerUpItemList : MonoBehaviour
 
 	public void PurchseItem()
 	{
-		if (nowCost <= (int)CoinManager.Instance.Coins && purchsePointType == "gold")
+		if (nowCost <= CoinManager.Instance.Coins && purchsePointType == "gold")
 		{
 			CoinManager.Instance.RemoveCoins(nowCost);
 			PurchaseAction();
 		}
-		else if (nowCost <= (int)CoinManager.Instance.Rubys && purchsePointType == "ruby")
+		else if (nowCost <= CoinManager.Instance.Rubys && purchsePointType == "ruby")
 		{
 			CoinManager.Instance.RemoveRubys(nowCost);
 			PurchaseAction();
@@ -216,10 +216,8 @@ public class PowerUpItemList : MonoBehaviour
 
 	private void PurchaseAction()
 	{
-		int num = powerUpLevelNum;
-		int val = num + 1;
 		// Level is saved before refreshing so the new stat and cost are recomputed from prefs.
-		StatController.instance.SetPrefs("powerup_" + powerUpListName, val);
+		StatController.instance.SetPrefs("powerup_" + powerUpListName, powerUpLevelNum + 1);
 		RefreshFunction();
 		navigationManagerScript.ListUpgradeEffect();
 		powerUpManagerScript.ReloadPowerUpData();
