@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 public class BattleHeroManager : MonoBehaviour {
     public GameObject[] rareHeroCharacter;
     public GameObject[] rareHeroAttackEffect;
-    private Vector3 MonsterPosition;
+    private Vector3 heroPosition;
     private Vector3 effectPosition;
     public GameObject heroDamageEffect;
     public tk2dUIProgressBar progressBar;
@@ -59,8 +59,8 @@ public class BattleHeroManager : MonoBehaviour {
                 // Random hero position setting
                 float randomX = Random.Range(-5.5f, 0.5f);
                 // Heroes spawn on a fixed line at a random x from -5.5 to 0.5.
-                MonsterPosition = new Vector3(randomX, -0.62f, 0);
-                Instantiate(rareHeroCharacter[i], MonsterPosition, Quaternion.identity);
+                heroPosition = new Vector3(randomX, -0.62f, 0);
+                Instantiate(rareHeroCharacter[i], heroPosition, Quaternion.identity);
                 ++countNum;
                 ++heroAmount;
             }

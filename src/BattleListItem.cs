@@ -27,11 +27,11 @@ public class BattleListItem : MonoBehaviour {
     private void RefreshMonsterStat()
     {
         // battleCostNum
-        int getResultFiveCheck = StatController.instance.GetPrefsInt("godMonsterClear" + godListNum);
+        int godClearCheck = StatController.instance.GetPrefsInt("godMonsterClear" + godListNum);
 
         // A cleared god (flag 1) costs 1000 gold. Otherwise it costs 10000 below godListNum 7 and
         // 30000 from 7 up.
-        if (getResultFiveCheck == 1)
+        if (godClearCheck == 1)
         {
             battleCostNum = 1000;
         }

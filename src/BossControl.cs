@@ -86,7 +86,7 @@ public class BossControl : MonoBehaviour {
 		float randomPositionX = transform.position.x;
 		float randomPositionY = transform.position.y;
 		Vector3 effectPosition = new Vector3(randomPositionX - 0.3f, randomPositionY - 0.2f, 0f);
-		GameObject destroyEffect = Instantiate(defenseManagerScript.destroyEffect, effectPosition, Quaternion.identity) as GameObject;
+		Instantiate(defenseManagerScript.destroyEffect, effectPosition, Quaternion.identity);
 		SoundManager.Instance.PlaySound(SoundManager.Instance.destroyClip);
 
 		// Bgm Change
@@ -114,13 +114,13 @@ public class BossControl : MonoBehaviour {
 			float randomPositionX = transform.position.x;
 			float randomPositionY = transform.position.y;
 			Vector3 effectPosition = new Vector3(randomPositionX - 0.3f, randomPositionY - 0.2f, 0f);
-			GameObject hitEffect = Instantiate(defenseManagerScript.damageEffect, effectPosition, Quaternion.identity) as GameObject;
+			Instantiate(defenseManagerScript.damageEffect, effectPosition, Quaternion.identity);
 		}
 		// 몬스터 데미지 표기하기
 		float damageLabelPositionX = gameObject.transform.position.x - 0.35f;
 		float damageLabelPositionY = gameObject.transform.position.y + 0.6f;
 		Vector3 damageNumPosition = new Vector3(damageLabelPositionX, damageLabelPositionY, 0f);
-		tk2dTextMesh damageNumInstantiate = Instantiate(damageNumLabel, damageNumPosition, Quaternion.identity) as tk2dTextMesh;
+		Instantiate(damageNumLabel, damageNumPosition, Quaternion.identity);
 	}
 	
 	// 보스 쓰러졌을 때

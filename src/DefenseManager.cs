@@ -84,7 +84,7 @@ public class DefenseManager : MonoBehaviour {
 
 		// 보스몬스터 오브젝트 생성 및 이동
 		Vector3 effectPosition = new Vector3(7.0f, 0f, 0f);
-		GameObject GuardianInstantiate = Instantiate(bossCollection[nowbossNum], effectPosition, Quaternion.identity) as GameObject;
+		Instantiate(bossCollection[nowbossNum], effectPosition, Quaternion.identity);
 		
 		BgmStater();
 	}
@@ -143,10 +143,10 @@ public class DefenseManager : MonoBehaviour {
 			// The elapsed time is saved every second so the countdown continues across sessions.
 			StatController.instance.SetPrefs("bossCallTimeNow", currentTime);
 			
-			// This works out to 600 - currentTime, e.g. 125 seconds shown as 02:05.
-			int imsiTime = 600 - (600 * currentTime / 600); 
-			float minute = Mathf.FloorToInt(imsiTime / 60);
-			float second = imsiTime % 60;
+			// This works out to maxTime - currentTime, e.g. 125 seconds shown as 02:05.
+			int remainTime = maxTime - (maxTime * currentTime / maxTime); 
+			float minute = Mathf.FloorToInt(remainTime / 60);
+			float second = remainTime % 60;
 			timeLabel.text = string.Format ("{0:00}:{1:00}", minute, second);
 			timeLabel2.text = string.Format ("{0:00}:{1:00}", minute, second);
 
@@ -241,11 +241,11 @@ public class DefenseManager : MonoBehaviour {
 		Vector3 effectPosition = new Vector3(bossPositionX, bossPositionY, 0f);
         if(rewardTypeName == "gold")
 		{
-			GameObject coinActionObject = Instantiate(coinObject, effectPosition, Quaternion.identity) as GameObject;
+			Instantiate(coinObject, effectPosition, Quaternion.identity);
 		}
 		else
 		{
-			GameObject rubyActionObject = Instantiate(rubyObject, effectPosition, Quaternion.identity) as GameObject;
+			Instantiate(rubyObject, effectPosition, Quaternion.identity);
 		}
 		rewardCount++;
 		

@@ -32,7 +32,7 @@ public class GodBattleControl : MonoBehaviour {
         gameObject.transform.DOMove(new Vector3(-1.8f, 0, 0), 1.2f).SetRelative(true).OnComplete(IdleCondition);
     }
 
-    // După intrare -> IDLE.
+    // After the entrance -> IDLE.
     private void IdleCondition()
     {
         anim.SetBool("Walk", false);
@@ -45,7 +45,7 @@ public class GodBattleControl : MonoBehaviour {
         // entrance.
         battleStageManagerScript.battleCondition = "play";
 
-        // Efecte permanente.
+        // Repeating effects.
         InvokeRepeating("GodAttack", 0.0f, godManagerScript.godSpeedNumFinal);
     }
 
@@ -53,10 +53,10 @@ public class GodBattleControl : MonoBehaviour {
     {
         if (battleStageManagerScript.battleCondition == "play")
         {
-            // Puncte de apariție.
+            // Spawn point.
             Vector3 effectPoint = new Vector3(gameObject.transform.position.x,
                                             gameObject.transform.position.y + 0.7f, 0);
-            // Spawnare și atingere aleatorie.
+            // Random spawn and hit.
             int randomEffect = Random.Range(0, 3);
             // The integer Random.Range picks 0 to 2, so godAttackEffect needs at least three
             // entries.

@@ -99,7 +99,7 @@ public class GodManager : MonoBehaviour {
 	void MonsterInstantiate()
 	{
 		Vector3 effectPosition = new Vector3(6.0f, -1.3f, 0f);
-		GameObject attackEffect = Instantiate(godMonsterObject[godMonsterNum-1], effectPosition, Quaternion.identity) as GameObject;
+		Instantiate(godMonsterObject[godMonsterNum-1], effectPosition, Quaternion.identity);
 
 		monsterMaxEnergy = godEnergyNumFinal;
 		monsterNowEnergy = monsterMaxEnergy;
@@ -142,14 +142,13 @@ public class GodManager : MonoBehaviour {
 	{
 		// The stored level climbs by one per win up to 30; the win at 30 sets the clear flag and
 		// leaves the level at 30.
-		int bossClearCheck = StatController.instance.GetPrefsInt("godMonsterLevel" +godMonsterNum.ToString());
-		if ( bossClearCheck < 30)
+		int savedGodLevel = StatController.instance.GetPrefsInt("godMonsterLevel" +godMonsterNum.ToString());
+		if ( savedGodLevel < 30)
 		{
 			// 보스몬스터 클리어 - 데이타 저장
-			int godClearBeforeCheck = bossClearCheck + 1;
-			StatController.instance.SetPrefs("godMonsterLevel" +godMonsterNum.ToString(), godClearBeforeCheck);
+			StatController.instance.SetPrefs("godMonsterLevel" +godMonsterNum.ToString(), savedGodLevel + 1);
 		}
-		else if ( bossClearCheck == 30)
+		else if ( savedGodLevel == 30)
 		{
 			StatController.instance.SetPrefs("godMonsterClear" +godMonsterNum.ToString(), 1);
 		}

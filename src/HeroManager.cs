@@ -14,7 +14,7 @@ public class HeroManager : MonoBehaviour {
 	private int heroRestNum;
 	private int heroGetNum;
 
-	private Vector3 MonsterPosition;
+	private Vector3 heroPosition;
 	private Vector3 effectPosition;
 
 	public GameObject[] heroAttackObject;
@@ -54,16 +54,16 @@ public class HeroManager : MonoBehaviour {
 					string[] words = HeroInfoManager.Instance.heroPositionData [i, j].Split (separator);
 					float xData = float.Parse (words [0]);
 					float yData = float.Parse (words [1]);
-					MonsterPosition = new Vector3 (xData, yData, 0);
+					heroPosition = new Vector3 (xData, yData, 0);
 				} else {
 
 					float tempT = Random.Range (-2f, 2f);
 					float tempS = Random.Range (-0.8f, 0.8f);
-					MonsterPosition = new Vector3 (tempT, tempS, 0); 
+					heroPosition = new Vector3 (tempT, tempS, 0); 
 				}
 					
 					// heroObjectList must hold at least heroesGetNum prefabs in hero order.
-					Instantiate (heroObjectList [i], MonsterPosition, Quaternion.identity); 
+					Instantiate (heroObjectList [i], heroPosition, Quaternion.identity); 
 				}
 
 		}
@@ -113,7 +113,7 @@ public class HeroManager : MonoBehaviour {
 
 			SoundManager.Instance.PlaySound (SoundManager.Instance.newHeroClip);
 
-			SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore ("new leaderboard1", (long)evolutionTargetNum);
+			SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore ("new leaderboard1", evolutionTargetNum);
 			if (evolutionTargetNum == 10) {
 				SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.UnlockAchievement ("new achievment1");
 			}
@@ -127,9 +127,9 @@ public class HeroManager : MonoBehaviour {
 		for (int i = 0; i < heroShareNum; i++) {
 			float tempA = Random.Range (-1f, 1f);
 			float tempB = Random.Range (-1f, 1f);
-			MonsterPosition = new Vector3 (tempA, tempB, 0); 
+			heroPosition = new Vector3 (tempA, tempB, 0); 
 			effectPosition = new Vector3 (0f, -0.2f, 0f);
-			Instantiate (heroObjectList [evolutionTargetNum - 1], MonsterPosition, Quaternion.identity); 
+			Instantiate (heroObjectList [evolutionTargetNum - 1], heroPosition, Quaternion.identity); 
 			Instantiate (heroEvolutionEffect, effectPosition, Quaternion.identity); 
 		}
 
@@ -137,8 +137,8 @@ public class HeroManager : MonoBehaviour {
 		if (heroRestNum == 1) {
 			float tempA = Random.Range (-1f, 1f);
 			float tempB = Random.Range (-1f, 1f);
-			MonsterPosition = new Vector3 (tempA, tempB, 0);
-			Instantiate (heroObjectList [evolutionSourceNum - 1], MonsterPosition, Quaternion.identity); 
+			heroPosition = new Vector3 (tempA, tempB, 0);
+			Instantiate (heroObjectList [evolutionSourceNum - 1], heroPosition, Quaternion.identity); 
 		}
 		HeroAmountCheck ();
 		SoundManager.Instance.PlaySound (SoundManager.Instance.evolutionClip);
@@ -152,9 +152,9 @@ public class HeroManager : MonoBehaviour {
 	public void AddHeroInstantiate(int heroNum) {
 		float tempA = Random.Range (-3f, 3f);
 		float tempB = Random.Range (0f, 0.8f);
-		MonsterPosition = new Vector3 (tempA, tempB, 0); 
+		heroPosition = new Vector3 (tempA, tempB, 0); 
 		effectPosition = new Vector3 (tempA, tempB - 0.2f, 0);
-		Instantiate (heroObjectList [heroNum], MonsterPosition, Quaternion.identity);
+		Instantiate (heroObjectList [heroNum], heroPosition, Quaternion.identity);
 		Instantiate (heroSpawnEffect, effectPosition, Quaternion.identity);
 		HeroInfoManager.Instance.HeroGetSave (heroNum + 1, 1);
 		HeroAmountCheck ();

@@ -9,7 +9,7 @@ public class HeroTeamManager : MonoBehaviour {
 	public GameObject[] heroAttackEffect;
 	public GameObject heroDamageEffect;
 
-	Vector3 MonsterPosition;
+	Vector3 heroPosition;
 
 	Vector3 effectPosition;
 
@@ -65,9 +65,9 @@ public class HeroTeamManager : MonoBehaviour {
 				//Initial heroList
 				float AutoPosion_1 = Random.Range (-5.5f, -0.8f);
 
-				MonsterPosition = new Vector3 (AutoPosion_1, -0.62f, 0f);
+				heroPosition = new Vector3 (AutoPosion_1, -0.62f, 0f);
 
-				Instantiate (heroObjectList[j], MonsterPosition, Quaternion.identity);
+				Instantiate (heroObjectList[j], heroPosition, Quaternion.identity);
 
 				//Add heroAmount
 				this.heroAmount++;

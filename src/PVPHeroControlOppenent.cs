@@ -138,7 +138,7 @@ public class PVPHeroControlOppenent : MonoBehaviour
         int effectMotionTypeNum = UnityEngine.Random.Range(0, 4);
 
         // attack effect instantiate.
-        GameObject newOppAttackEffect = Instantiate(pvpBattleManagerScript.oppAttackEffect, effectPosition, Quaternion.identity) as GameObject;
+        GameObject newOppAttackEffect = Instantiate(pvpBattleManagerScript.oppAttackEffect, effectPosition, Quaternion.identity);
 
         newOppAttackEffect.GetComponent<PvpAttackOpp>().targetSeatNum = targetUserNum;
         newOppAttackEffect.GetComponent<PvpAttackOpp>().heroIdNum = oppIdNum;

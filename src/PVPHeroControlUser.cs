@@ -138,7 +138,7 @@ public class PVPHeroControlUser : MonoBehaviour
 
 
         // attack effect instantiate.
-        GameObject newUserAttackEffect = Instantiate(pvpBattleManagerScript.userAttackEffect, effectPosition, Quaternion.identity) as GameObject;
+        GameObject newUserAttackEffect = Instantiate(pvpBattleManagerScript.userAttackEffect, effectPosition, Quaternion.identity);
 
         newUserAttackEffect.GetComponent<PvpAttackUser>().targetSeatNum = targetOppNum;
         newUserAttackEffect.GetComponent<PvpAttackUser>().heroIdNum = heroIdNum;

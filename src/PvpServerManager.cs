@@ -162,8 +162,8 @@ public class PvpServerManager : MonoBehaviour {
 		if (www.text == "UserData_NO"){
 		} else if (www.text == "Key_Error"){
 		} else {
-			char spiltAmount = ';';
-			string[] inforeceive = www.text.Split (spiltAmount);
+			char separator = ';';
+			string[] inforeceive = www.text.Split (separator);
 			int playTicket, pvpScore, fireInfinite, fireCount;
 			// 응답 형식이 맞을 때만 반영하고, 보낸 정보를 리셋함
 			if (inforeceive.Length > 4 && int.TryParse(inforeceive[1], out playTicket) && int.TryParse(inforeceive[2], out pvpScore)
@@ -239,33 +239,33 @@ public class PvpServerManager : MonoBehaviour {
 		} else if (www.text == "Key_Error"){
 			yield break;
 		} else {
-			char spiltAmount = ';';
-			string[] inforeceive = www.text.Split (spiltAmount);
+			char separator = ';';
+			string[] inforeceive = www.text.Split (separator);
 			
 			//상대 정보를 에디터에 세팅해줌
 			HeroInfoManager.Instance.pvpNickNameOpp = inforeceive[0];
 			
-			char pilot_name = '|';					//1.hero 멤버넘버
-			string[] pilotMark = inforeceive[1].Split (pilot_name);
+			char listSeparator = '|';					//1.hero 멤버넘버
+			string[] heroMember = inforeceive[1].Split (listSeparator);
 			
 			HeroInfoManager.Instance.pvpOpponentHeroMemberNum = new int[10];
 			for (int i = 0; i < 10; i++) { 			//hero 멤버넘버 정보를 허용량만큼 for문으로 빼기
-				HeroInfoManager.Instance.pvpOpponentHeroMemberNum [i] = int.Parse (pilotMark [i]);
+				HeroInfoManager.Instance.pvpOpponentHeroMemberNum [i] = int.Parse (heroMember [i]);
 			}
 			
-			string[] heroAttack = inforeceive[2].Split (pilot_name);	//2.Hero 공격력 정보
+			string[] heroAttack = inforeceive[2].Split (listSeparator);	//2.Hero 공격력 정보
 			HeroInfoManager.Instance.pvpOpponentHeroAttackNum = new int[10];
 			for (int i = 0; i < 10; i++) { 			//Hero 공격력 정보를 허용량만큼 for 문으로 빼기
 				HeroInfoManager.Instance.pvpOpponentHeroAttackNum [i] = int.Parse (heroAttack [i]);
 			}
 			
-			string[] heroEnergy = inforeceive[3].Split (pilot_name);	//3.Hero 소모량 정보
+			string[] heroEnergy = inforeceive[3].Split (listSeparator);	//3.Hero 소모량 정보
 			HeroInfoManager.Instance.pvpOpponentHeroEnergyNum = new int[10];
 			for (int i = 0; i < 10; i++) { 			//Hero 소모량 정보를 허용량만큼 for 문으로 빼기
 				HeroInfoManager.Instance.pvpOpponentHeroEnergyNum [i] = int.Parse (heroEnergy [i]);
 			}
 
-			string[] heroSpeed = inforeceive[4].Split (pilot_name);	//4.Hero 공속 정보
+			string[] heroSpeed = inforeceive[4].Split (listSeparator);	//4.Hero 공속 정보
 			HeroInfoManager.Instance.pvpOpponentHeroSpeedNum = new float[10];
 			for (int i = 0; i < 10; i++) { 			//Hero 공격 속도 정보 for 문으로 빼기
 				HeroInfoManager.Instance.pvpOpponentHeroSpeedNum [i] = float.Parse (heroSpeed [i], CultureInfo.InvariantCulture);
@@ -302,8 +302,8 @@ public class PvpServerManager : MonoBehaviour {
 		} else if (www.text == "Key_Error") {
 
 		} else {
-			char spiltAmount = '#';
-			rankerInfo = www.text.Split (spiltAmount);
+			char separator = '#';
+			rankerInfo = www.text.Split (separator);
 		}
 	}
 
@@ -357,8 +357,8 @@ public class PvpServerManager : MonoBehaviour {
 		//돈획득
 		Debug.Log (www.text);
 		if ((www.text != string.Empty) && (www.text != null)){
-			char spiltAmount = ';';
-			string[] infoReceive = www.text.Split (spiltAmount);
+			char separator = ';';
+			string[] infoReceive = www.text.Split (separator);
 			int receiveRuby = int.Parse (infoReceive [0]);
 			int receiveStone = int.Parse (infoReceive [1]);
 			

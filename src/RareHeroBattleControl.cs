@@ -97,7 +97,7 @@ public class RareHeroBattleControl : MonoBehaviour {
 		float effectPositionX = gameObject.transform.position.x;
 		float effectPositionY = gameObject.transform.position.y;
 		Vector3 effectPosition = new Vector3(effectPositionX, effectPositionY, 0f);
-		GameObject attackEffect = Instantiate(battleHeroManagerScript.rareHeroAttackEffect[heroIdNum-1], effectPosition, Quaternion.identity) as GameObject;
+		Instantiate(battleHeroManagerScript.rareHeroAttackEffect[heroIdNum-1], effectPosition, Quaternion.identity);
 
 		// 몬스터 데미지 주기 시간에 1초를 빼줌
 		Invoke("MonsterDamage", 1.0f);
@@ -132,7 +132,7 @@ public class RareHeroBattleControl : MonoBehaviour {
 		float effectPositionX = gameObject.transform.position.x;
 		float effectPositionY = gameObject.transform.position.y;
 		Vector3 effectPosition = new Vector3(effectPositionX, effectPositionY, 0f);
-		GameObject hitEffect = Instantiate(battleHeroManagerScript.heroDamageEffect, effectPosition, Quaternion.identity) as GameObject;
+		Instantiate(battleHeroManagerScript.heroDamageEffect, effectPosition, Quaternion.identity);
 		
 		// 몬스터 데미지 불러오기
 		int demageNumber = godManagerScript.godAttackNumFinal;
@@ -142,7 +142,7 @@ public class RareHeroBattleControl : MonoBehaviour {
 		float damageLabelPositionX = gameObject.transform.position.x - 1.0f;
 		float damageLabelPositionY = gameObject.transform.position.y + 0.2f;
 		Vector3 damageNumPosition = new Vector3(damageLabelPositionX, damageLabelPositionY, 0f);
-		tk2dTextMesh damageNumInstantiate = Instantiate(damageNumLabel, damageNumPosition, Quaternion.identity) as tk2dTextMesh;
+		Instantiate(damageNumLabel, damageNumPosition, Quaternion.identity);
 		
 		// 게임 중일 때만 몬스터 데미지 공격 주기
 		if(battleStageManagerScript.battleCondition != "stop")

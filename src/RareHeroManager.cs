@@ -106,7 +106,7 @@ public class RareHeroManager : MonoBehaviour
             }
             else
             {
-                float speedFirst = 0.7f; ;
+                float speedFirst = 0.7f;
                 float speedSecond = 0.01f;
                 // Lower is faster, e.g. level 10 gives 0.7 - 0.1 = 0.6.
                 HeroInfoManager.Instance.rareHeroSpeedNum[index] = speedFirst - speedSecond * rareHeroLevelNum[index];
